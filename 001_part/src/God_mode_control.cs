@@ -1,0 +1,56 @@
+using UnityEngine;
+
+public class God_mode_control : TNBehaviour
+{
+	
+	
+	/// <私有变量>
+	
+	House_HP hp_script_to_read;
+	
+	/// <summary>
+	/// True until the restore has fired once.
+	/// </summary>
+	bool json_if_song_house_complate = true;
+	
+	/// </私有变量>
+
+	void Start()
+	{
+		hp_script_to_read = GetComponent<House_HP>();
+	}
+
+	void Update()
+	{
+		// Fires on the host only, at most once, when house HP reaches 20 or below and god mode is
+		// allowed.
+		if(hp_script_to_read.now_hp<=20 && json_if_song_house_complate && TNManager.isHosting && SET_arg.json_can_god_mode)
+		{
+			tno.Send("Open_God_Mode",TNet.Target.All);
+			json_if_song_house_complate = false;
+		}
+
+	}
+	
+	
+	[TNet.RFC]
+	void Open_God_Mode()
+	{
+		// Every player's main_hp1 is set to 8. A null entry ends the loop early for the remaining
+		// players.
+		GameObject [] tempgo = Event_clock_with_time.player_array;
+		for(int i = 0 ; i < tempgo.Length ; i ++)
+		{
+			if(tempgo[i] == null)
+			{
+				return;
+			}
+			tempgo[i].GetComponent<main_HP_manager>().main_hp1 = 8; 
+			//设定自己加满
+			Player_control.MyInstance.gameObject.GetComponent<main_HP_manager>().my_hp_2_my_hpnow(); 
+		}
+		// The host removes this object across the network, so the restore cannot fire again.
+		if(TNManager.isHosting)TNManager.Destroy(this.gameObject);		
+	}
+	
+}

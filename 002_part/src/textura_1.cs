@@ -1,0 +1,24 @@
+using UnityEngine;
+
+[System.Serializable]
+public class textura_1 : MonoBehaviour
+{
+	public Texture textura1;
+	
+	public Texture textura2;
+	
+	public Texture textura3;
+	
+	void Update () 
+	{
+		// Runs every frame to follow Variable.textura1. Values outside 1 to 3 keep the current
+		// texture.
+		if(Variable.textura1 == 1)renderer.material.mainTexture = textura1;
+		else if(Variable.textura1 == 2)renderer.material.mainTexture = textura2;
+		else if(Variable.textura1 == 3)renderer.material.mainTexture = textura3;
+	}
+	
+	void Main() 
+	{
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+[System.Serializable]
+public class textura_3 : MonoBehaviour{
+    public Texture texture1;
+    public Texture texture2;
+    public Texture texture3;
+	// Update is called once per frame
+	public virtual void UpdateTexture(){
+        if (Variable.ee == 1)
+        {
+            renderer.material .mainTexture = texture1;
+        }
+        else if (Variable.ee == 2)
+        {
+            renderer.material.mainTexture = texture2;
+        }
+
+        else if (Variable.ee == 3)
+        {
+            renderer.material.mainTexture = texture3;
+
+        }
+    }
+    public virtual void Main()
+    {
+    }
+    /// <summary>
+    /// Rechecked every frame, so a change to Variable.ee appears on the next frame.
+    /// </summary>
+    public virtual void Update() => UpdateTexture();
+}
