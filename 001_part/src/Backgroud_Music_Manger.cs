@@ -15,7 +15,7 @@ public class Backgroud_Music_Manger : MonoBehaviour {
 		// plays and when.
 		music_play = GameObject.Find ("/NET_Manager/Music_Manger").GetComponent<AudioSource> ();
 
-		if (SET_arg.is_sound_mute == false) {
+		if (SET_arg.misson_2_F == false) {
 
 			if (music_with_no_bg == true)
 			{

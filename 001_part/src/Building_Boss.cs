@@ -75,13 +75,13 @@ public class Building_Boss : TNBehaviour {
 	
 	void Update()
 	{
-		if(Event_clock_with_time.isChange)//boss1
+		if(Event_clock_with_time._1s_ad)//boss1
 		{
 			// The player list and distance refresh only on even clock ticks, so playerDis can lag
 			// by one tick; it starts at 1000 so nothing triggers before the first measurement.
-			if(Event_clock_with_time.myTime%2==0)
+			if(Event_clock_with_time.i_stamp%2==0)
 				myPlayers = GameObject.FindGameObjectsWithTag("Player");
-			if(Event_clock_with_time.myTime%2==0)
+			if(Event_clock_with_time.i_stamp%2==0)
 			{
 				cPlayer=find_farmost_player();//GameObject
 				if(cPlayer!=null)
@@ -99,12 +99,12 @@ public class Building_Boss : TNBehaviour {
 				}
 			}
 			
-			if((TNManager.isHosting)&&Event_clock_with_time.myTime%2==0)//boss1
+			if((TNManager.isHosting)&&Event_clock_with_time.i_stamp%2==0)//boss1
 			{
 				check_boss_dead();//void
 			}
 			
-			if(Event_clock_with_time.myTime%2==0)
+			if(Event_clock_with_time.i_stamp%2==0)
 			{
 				check_is_players_game_over1();//void
 			}
@@ -162,17 +162,17 @@ public class Building_Boss : TNBehaviour {
 	[RFC]
 	private void Load_Boss_level()
 	{
-		if(!SET_arg.setNoMusic)
+		if(!SET_arg.misson_2_F)
 		{
 			GetComponent<AudioSource>().Play();
 			bs.Stop();
 			bs.clip=boss_show_bgm;                   //boss1
 			Invoke("play_boss_music", 1.38f);//void
 		}
-		Player_control.my_player_control.GetComponent<main_HP_manager>().to_control_scr.Toast_Msg("BOSS来袭！");   //boss1
+		Player_control.local_player.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("BOSS来袭！");   //boss1
 		if(isArchitecture==false)
 		{
-			Player_control.my_player_control.GetComponent<main_HP_manager>().to_control_scr.Toast_Msg("炸毁中央建筑物，以获得胜利！");   //boss1
+			Player_control.local_player.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("炸毁中央建筑物，以获得胜利！");   //boss1
 		}
 		
 		flag1=false;
@@ -234,13 +234,13 @@ public class Building_Boss : TNBehaviour {
 		}
 		if(TankFactoryThink1!=null)
 		{
-			TankFactoryThink1.GetComponent<TankFactoryThinking>().delay_time_walk=num_of_delay;
-			TankFactoryThink1.GetComponent<TankFactoryThinking>().can_work=true;
+			TankFactoryThink1.GetComponent<TankFactoryThinking>().time_of_creat=num_of_delay;
+			TankFactoryThink1.GetComponent<TankFactoryThinking>().be_fanzhuan=true;
 		}
 		if(TankFactoryThink2!=null)
 		{
-			TankFactoryThink2.GetComponent<TankFactoryThinking>().delay_time_walk=num_of_delay-1;
-			TankFactoryThink2.GetComponent<TankFactoryThinking>().can_work=true;
+			TankFactoryThink2.GetComponent<TankFactoryThinking>().time_of_creat=num_of_delay-1;
+			TankFactoryThink2.GetComponent<TankFactoryThinking>().be_fanzhuan=true;
 		}
 	}
 	
@@ -262,7 +262,7 @@ public class Building_Boss : TNBehaviour {
 	[RFC]
 	private void Toast_Msg1()
 	{
-		mm.Toast_Msg("　　进入绿色圆环　　（所有玩家）");
+		mm.toast_msg("　　进入绿色圆环　　（所有玩家）");
 	}
 	
 	private void play_boss_music()     //boss1
@@ -287,11 +287,11 @@ public class Building_Boss : TNBehaviour {
 	{
 		if(TankFactoryThink1!=null)
 		{
-			TankFactoryThink1.GetComponent<TankFactoryThinking>().can_work=false;
+			TankFactoryThink1.GetComponent<TankFactoryThinking>().be_fanzhuan=false;
 		}
 		if(TankFactoryThink2!=null)
 		{
-			TankFactoryThink2.GetComponent<TankFactoryThinking>().can_work=false;
+			TankFactoryThink2.GetComponent<TankFactoryThinking>().be_fanzhuan=false;
 		}
 		Destroy(tankGame_Over);
 		Destroy(countOfBoss_tank);
@@ -306,7 +306,7 @@ public class Building_Boss : TNBehaviour {
 		GameObject[] player_isupadte=GameObject.FindGameObjectsWithTag("Player");
 		for(int ix=0;ix<player_isupadte.Length;ix++)
 		{
-			player_isupadte[ix].GetComponent<main_HP_manager>().is_check_invincible=false;
+			player_isupadte[ix].GetComponent<main_HP_manager>().dead_died_updated=false;
 		}
 		
 	}
@@ -338,7 +338,7 @@ public class Building_Boss : TNBehaviour {
 	[RFC]
 	private void show_pass_page1(string message)
 	{
-		if(!SET_arg.setNoMusic)
+		if(!SET_arg.misson_2_F)
 		{
 			bs.Stop();
 			bs.clip=boss_destroyed_bgm;                   //boss1
@@ -391,14 +391,14 @@ public class Building_Boss : TNBehaviour {
 			}
 		}
 		Invoke("all_join_nexe_level", 10f);//void
-		Player_control.my_player_control.transform.GetComponent<main_HP_manager>().unshowSomethingWhenBossDead();
+		Player_control.local_player.transform.GetComponent<main_HP_manager>().set_HP_PaoDan_data_passed_stage();
 	}
 	
 	private  void show_MVP()
 	{
 		if(KilledNum!=null)
 		{
-			if(!SET_arg.setNoMusic)
+			if(!SET_arg.misson_2_F)
 			{
 				bs.Stop();
 				bs.clip=pass_quest;
@@ -412,32 +412,32 @@ public class Building_Boss : TNBehaviour {
 	private void all_join_nexe_level()
 	{
 		string currentLevelName=Application.loadedLevelName;
-		for(int ix=0;ix<SET_arg.AllLevel.Length;ix++)
+		for(int ix=0;ix<SET_arg.map_misson_single.Length;ix++)
 		{
-			if(currentLevelName==SET_arg.AllLevel[ix])
+			if(currentLevelName==SET_arg.map_misson_single[ix])
 			{
 				// Progress is written only when this level is the furthest reached, so replaying
 				// an earlier level never lowers HisLevel.
-				if(SET_arg.HisLevel <=ix+1) 
+				if(SET_arg.misson_6_F <=ix+1) 
 				{
 					string[] data=new string[7];
-					data[0]=SET_arg.IfCommon?"1":"0";
-					data[1]=SET_arg.setNoMusic?"1":"0";
-					data[2]=SET_arg.setNoPicture?"1":"0";
-					data[3]=SET_arg.setFriendlyFireNot?"1":"0";
-					data[4]=SET_arg.ifAutoUnlock?"1":"0";
-					data[5]=SET_arg.himyLife.ToString();			
+					data[0]=SET_arg.misson_1_F?"1":"0";
+					data[1]=SET_arg.misson_2_F?"1":"0";
+					data[2]=SET_arg.misson_3_F?"1":"0";
+					data[3]=SET_arg.misson_4_F?"1":"0";
+					data[4]=SET_arg.misson_5_F?"1":"0";
+					data[5]=SET_arg.user_coin.ToString();			
 					// Saved level value 5 is never stored; it jumps to 6.
 					if(ix + 2==5)
 					         data[6]=(ix+2+2).ToString();
 				        else
 						 	 data[6]=(ix+2).ToString();
-					SET_arg.HisLevel =int.Parse(data[6]);
+					SET_arg.misson_6_F =int.Parse(data[6]);
 					string arr=data[0]+"-"+data[1]+"-"+data[2]+"-"+data[3]+"-"+data[4]+"-"+data[5]+"-"+data[6];					
 					PlayerPrefs.SetString("data1",arr);
 				}
 				// Throws an index error if the current level is the last entry in AllLevel.
-				TNManager.LoadLevel(SET_arg.AllLevel[ix+1]);
+				TNManager.LoadLevel(SET_arg.map_misson_single[ix+1]);
 				break;
 			}
 		}
@@ -528,7 +528,7 @@ public class Building_Boss : TNBehaviour {
 		if(is_player_alivex>6)
 		{
 			tankGameOverPanel.GetComponent<UIPanel>().alpha=1f;
-			if(!SET_arg.setNoMusic && bs.clip!=game_over)
+			if(!SET_arg.misson_2_F && bs.clip!=game_over)
 			{
 				bs.Stop();
 				bs.loop=false;
@@ -566,14 +566,14 @@ public class Building_Boss : TNBehaviour {
 				int indexOfPlayer=tremableIndex;
 				if(player_in_scene[indexOfPlayer]!=null)
 				{
-					GameObject.Find("/Audio_Listener").GetComponent<Listener_follow_player>().onlyPlayer=player_in_scene[indexOfPlayer];
+					GameObject.Find("/Audio_Listener").GetComponent<Listener_follow_player>().gameObjcet_to_follow=player_in_scene[indexOfPlayer];
 				}
 			}
 			else if(player_in_scene.Length==1)
 			{
 				if(player_in_scene[0]!=null)
 				{
-					GameObject.Find("/Audio_Listener").GetComponent<Listener_follow_player>().onlyPlayer=player_in_scene[0];
+					GameObject.Find("/Audio_Listener").GetComponent<Listener_follow_player>().gameObjcet_to_follow=player_in_scene[0];
 				}
 			}
 		}

@@ -22,17 +22,17 @@ public class Check_pay_state : MonoBehaviour {
 	
 	private void tell_player_message()
 	{
-		if(my_player!=null&&!SET_arg.isPayGameVison)//点卡
+		if(my_player!=null&&!SET_arg.use_garage_rugged_3_F)//点卡
 		{
-			my_player.GetComponent<main_HP_manager>().to_control_scr.Toast_Msg("您未购买本关卡，现在进入试玩模式。");
-			my_player.GetComponent<main_HP_manager>().to_control_scr.Toast_Msg("仅需1.3元，即可解锁全部关卡，快去商城吧！");
+			my_player.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("您未购买本关卡，现在进入试玩模式。");
+			my_player.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("仅需1.3元，即可解锁全部关卡，快去商城吧！");
 		}
 	}
 	
 	private void find_my_player_tank()
 	{
-		if(Player_control.my_player_control!=null)
-			my_player=Player_control.my_player_control.gameObject;
+		if(Player_control.local_player!=null)
+			my_player=Player_control.local_player.gameObject;
 		else
 			Invoke("find_my_player_tank", 5f);
 	}
@@ -59,7 +59,7 @@ public class Check_pay_state : MonoBehaviour {
 			}
 			else
 			{
-				if(!SET_arg.isPayGameVison)
+				if(!SET_arg.use_garage_rugged_3_F)
 				{
 					play_free_Sprite.SetActive(true);
 					buy_offical_Sprite.SetActive(false);

@@ -121,15 +121,15 @@ public class Final_boss_control : TNBehaviour
  	/// </summary>
  	void Update()
 	{
-		if(Event_clock_with_time.ifissede)
+		if(Event_clock_with_time._1s_ad)
 		{
-			if( Event_clock_with_time.per0_2_temp_use%4 == 0 )
+			if( Event_clock_with_time.i_stamp%4 == 0 )
 			{
 				every_player_array = GameObject.FindGameObjectsWithTag("Player");
 			}
 				
 
-			if( Event_clock_with_time.per0_2_temp_use%3 == 0 )
+			if( Event_clock_with_time.i_stamp%3 == 0 )
 			{
 				// Measures the farthest player, so the boss level loads only when every player is
 				// within range.
@@ -155,13 +155,13 @@ public class Final_boss_control : TNBehaviour
 			}
 	 
 			
-			if(TNManager.isHosting && Event_clock_with_time.per0_2_temp_use%2 == 0)
+			if(TNManager.isHosting && Event_clock_with_time.i_stamp%2 == 0)
 			{
 				check_boss_dead();
 			}	
  
 			
-			if( Event_clock_with_time.per0_2_temp_use%2 == 0 )check_is_players_game_over1();
+			if( Event_clock_with_time.i_stamp%2 == 0 )check_is_players_game_over1();
 			
 			
 		}
@@ -220,7 +220,7 @@ public class Final_boss_control : TNBehaviour
 	[TNet.RFC]
 	void Load_Boss_level()
 	{
-		if(! SET_arg.no_music_play )
+		if(! SET_arg.misson_2_F )
 		{
 			GetComponent<AudioSource>().Play();			
 			uniform_audio_source.Stop();
@@ -228,7 +228,7 @@ public class Final_boss_control : TNBehaviour
 			// The delay lets the one-shot clip on this object play before the boss music starts.
 			Invoke("play_boss_music",1.38f);			
 		}
-		Player_control.MyInstance.gameObject.GetComponent<main_HP_manager>().mr_position_script.SideBarHide("BOSS关卡");
+		Player_control.local_player.gameObject.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("BOSS关卡");
 		json_invisible_box_is_complate = false;
 		//如果存在关卡开启时自动召唤的物体则销毁这些物体
 		if(enemy_factory1_ingame!=null) 
@@ -317,14 +317,14 @@ public class Final_boss_control : TNBehaviour
 		
 		if(left_gun_pos!=null)
 		{
-			left_gun_pos.GetComponent<TankFactoryThinking>().ged_ceshi_user_time = factory_work_time + 2;
-			left_gun_pos.GetComponent<TankFactoryThinking>().ifguncando = true;
+			left_gun_pos.GetComponent<TankFactoryThinking>().time_of_creat = factory_work_time + 2;
+			left_gun_pos.GetComponent<TankFactoryThinking>().be_fanzhuan = true;
 		}
 		
 		if(right_gun_pos!=null)
 		{
-			right_gun_pos.GetComponent<TankFactoryThinking>().ged_ceshi_user_time = factory_work_time - 1;
-			right_gun_pos.GetComponent<TankFactoryThinking>().ifguncando =  true;
+			right_gun_pos.GetComponent<TankFactoryThinking>().time_of_creat = factory_work_time - 1;
+			right_gun_pos.GetComponent<TankFactoryThinking>().be_fanzhuan =  true;
 		}
 	}
 	
@@ -334,7 +334,7 @@ public class Final_boss_control : TNBehaviour
  
 		// The maximum HP is captured after set_bossHP_according_players has scaled it, so the
 		// slider ratio uses the scaled total.
-		my_collision_hp = boss_health_bar.GetComponent<ai_HP_public>().my;	
+		my_collision_hp = boss_health_bar.GetComponent<ai_HP_public>().maxHP;	
 		collision_hp_bar.FindChild("Bar").GetComponent<UISlider>().value = 1.0f;
 	}
 	
@@ -358,7 +358,7 @@ public class Final_boss_control : TNBehaviour
 	[TNet.RFC]
 	void Toast_Msg1()
 	{
-		message_script.ShowMassage("\u3000\u3000进入绿色圆环\u3000\u3000（所有玩家）");
+		message_script.toast_msg("\u3000\u3000进入绿色圆环\u3000\u3000（所有玩家）");
 	}
 	
 	void play_boss_music()
@@ -386,12 +386,12 @@ public class Final_boss_control : TNBehaviour
 		//把所有工厂的logic关闭
 		if(left_gun_pos!=null)
 		{
-			left_gun_pos.GetComponent<TankFactoryThinking>().ifguncando=false;
+			left_gun_pos.GetComponent<TankFactoryThinking>().be_fanzhuan=false;
 		}
 		
 		if(right_gun_pos!=null)
 		{
-			right_gun_pos.GetComponent<TankFactoryThinking>().ifguncando=false;
+			right_gun_pos.GetComponent<TankFactoryThinking>().be_fanzhuan=false;
 		}		
 		Destroy(tank_factory1_ingame);
 		Destroy(tank_factory2_ingame);
@@ -406,7 +406,7 @@ public class Final_boss_control : TNBehaviour
 		GameObject[] _players = GameObject.FindGameObjectsWithTag("Player");
 		for(int i = 0 ; i < _players.Length ; i ++)
 		{
-			_players[i].GetComponent<main_HP_manager>().ms_json_is_all_playser_dead = false;
+			_players[i].GetComponent<main_HP_manager>().dead_died_updated = false;
 		}
 	}
 	
@@ -435,7 +435,7 @@ public class Final_boss_control : TNBehaviour
 	[TNet.RFC]
 	void show_pass_page1(string info_to_sort)
 	{		
-		if(! SET_arg.no_music_play )
+		if(! SET_arg.misson_2_F )
 		{
 			uniform_audio_source.Stop();
 			uniform_audio_source.clip = clearance_music;
@@ -503,7 +503,7 @@ public class Final_boss_control : TNBehaviour
 		// The MVP appears at 5.3 seconds and the closing scene at 8.5 seconds, so the ranking is
 		// visible for that gap.
 		Invoke("clearance_show",8.5f);
-		Player_control.MyInstance.GetComponent<main_HP_manager>().Star_jiesuan_script1();
+		Player_control.local_player.GetComponent<main_HP_manager>().set_HP_PaoDan_data_passed_stage();
 
 	}
 	
@@ -511,7 +511,7 @@ public class Final_boss_control : TNBehaviour
 	{
 		if(MVP_instance!=null)
 		{
-			if(! SET_arg.no_music_play )
+			if(! SET_arg.misson_2_F )
 			{
 				uniform_audio_source.Stop();
 				uniform_audio_source.clip = mvp_music;
@@ -524,20 +524,20 @@ public class Final_boss_control : TNBehaviour
 	}
 	
 	/// <summary>
-	/// Loads the next entry in SET_arg.level_array. On the last level it disconnects and returns to
+	/// Loads the next entry in SET_arg.map_misson_single. On the last level it disconnects and returns to
 	/// the menu. If the current level is not in the array, nothing happens.
 	/// </summary>
 	void all_join_nexe_level()
 	{
 		string now_name = Application.loadedLevelName;
-		for(int i = 0; i < SET_arg.level_array.Length ; i ++)
+		for(int i = 0; i < SET_arg.map_misson_single.Length ; i ++)
 		{
-			if(now_name == SET_arg.level_array[i])
+			if(now_name == SET_arg.map_misson_single[i])
 			{
 				//如果当前关卡不是最高关卡
-				if(i<SET_arg.level_array.Length - 1)
+				if(i<SET_arg.map_misson_single.Length - 1)
 				{
-					TNManager.LoadLevel(SET_arg.level_array[i+1]);
+					TNManager.LoadLevel(SET_arg.map_misson_single[i+1]);
 				}
 				//否则退出游戏
 				else
@@ -660,7 +660,7 @@ public class Final_boss_control : TNBehaviour
 			reload_room.GetComponent<UIPanel>().alpha = 1.0f;
 			// The clip comparison stops the game-over music from restarting on each further loop
 			// pass.
-			if(! SET_arg.no_music_play && uniform_audio_source.clip != game_over_music )
+			if(! SET_arg.misson_2_F && uniform_audio_source.clip != game_over_music )
 			{				
 				uniform_audio_source.Stop();		
 				uniform_audio_source.loop = false;
@@ -705,13 +705,13 @@ public class Final_boss_control : TNBehaviour
 				int tt = who_i_am_watch;
 				
 				if( temp_sample[tt]!=null ){
-					GameObject.Find("/Audio_Listener").GetComponent<Listener_follow_player>().followObject = temp_sample[tt];
+					GameObject.Find("/Audio_Listener").GetComponent<Listener_follow_player>().gameObjcet_to_follow = temp_sample[tt];
 				}
 				
 			} 
 			else if( temp_sample.Length == 1 && temp_sample[0]!=null )
 			{
-				GameObject.Find("/Audio_Listener").GetComponent<Listener_follow_player>().followObject = temp_sample[0];
+				GameObject.Find("/Audio_Listener").GetComponent<Listener_follow_player>().gameObjcet_to_follow = temp_sample[0];
 			}		
 		}
 	}
@@ -724,7 +724,7 @@ public class Final_boss_control : TNBehaviour
 	void set_bossHP_according_players()
 	{
 		ai_HP_public temp = boss_health_bar.GetComponent<ai_HP_public>();
-		int per0 = temp.my;
+		int per0 = temp.maxHP;
 		float per1;
 		if(json_is_private_room)
 		{
@@ -741,15 +741,15 @@ public class Final_boss_control : TNBehaviour
 			break;
 			
 			case 1:
-			temp.my = per0 + (int)(per0*per2);
+			temp.maxHP = per0 + (int)(per0*per2);
 			break;
 			
 			case 2:
-			temp.my = per0 + (int)(per0*per2*2);
+			temp.maxHP = per0 + (int)(per0*per2*2);
 			break;	
 			
 			case 3:
-			temp.my = per0 + (int)(per0*per2*3);
+			temp.maxHP = per0 + (int)(per0*per2*3);
 			break;	
 			
 			default:
@@ -766,7 +766,7 @@ public class Final_boss_control : TNBehaviour
 		break_changing_bar.SetActive(false);
 		change_sky_box.SetActive(true);
 		
-		if(! SET_arg.json_no_music_play)
+		if(! SET_arg.misson_2_F)
 		{
 			uniform_audio_source.clip = change_sky_shader;
 			uniform_audio_source.loop = false;			
@@ -780,7 +780,7 @@ public class Final_boss_control : TNBehaviour
 	{
 		new_break_changing_sky.SetActive(false);
 		new_break_changing_terrain.SetActive(true);
-		if(! SET_arg.json_no_music_play)
+		if(! SET_arg.misson_2_F)
 		{
 			uniform_audio_source.Stop();
 			uniform_audio_source.clip = change_terrain_shader;

@@ -25,7 +25,7 @@ public class First_show_control : MonoBehaviour
     {
         panel2.SetActive(false);
         panel1.SetActive(true);
-        screen_log.advance_the_screen_log("游戏开始！");
+        screen_log.toast_msg("游戏开始！");
     }
     public void B_Touch_Msg3()//点击 第三个 UI 按钮 游戏开始
     {
@@ -37,9 +37,9 @@ public class First_show_control : MonoBehaviour
     void show_how_to_play()
     {
         // The main player may not have spawned yet, in which case there is nothing to show.
-        if (Player_control.ptc_main != null)
+        if (Player_control.local_player != null)
         {
-            Player_control.ptc_main.GetComponent<main_HP_manager>().show_how_to_play();
+            Player_control.local_player.GetComponent<main_HP_manager>().tell_how_to_play();
         }
     }
     //---------------------------------开场UI界面！（结束） 

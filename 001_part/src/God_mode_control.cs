@@ -24,7 +24,7 @@ public class God_mode_control : TNBehaviour
 	{
 		// Fires on the host only, at most once, when house HP reaches 20 or below and god mode is
 		// allowed.
-		if(hp_script_to_read.now_hp<=20 && json_if_song_house_complate && TNManager.isHosting && SET_arg.json_can_god_mode)
+		if(hp_script_to_read.game_HP<=20 && json_if_song_house_complate && TNManager.isHosting && SET_arg.json_can_god_mode)
 		{
 			tno.Send("Open_God_Mode",TNet.Target.All);
 			json_if_song_house_complate = false;
@@ -38,16 +38,16 @@ public class God_mode_control : TNBehaviour
 	{
 		// Every player's main_hp1 is set to 8. A null entry ends the loop early for the remaining
 		// players.
-		GameObject [] tempgo = Event_clock_with_time.player_array;
+		GameObject [] tempgo = Event_clock_with_time.players_list;
 		for(int i = 0 ; i < tempgo.Length ; i ++)
 		{
 			if(tempgo[i] == null)
 			{
 				return;
 			}
-			tempgo[i].GetComponent<main_HP_manager>().main_hp1 = 8; 
+			tempgo[i].GetComponent<main_HP_manager>().life = 8; 
 			//设定自己加满
-			Player_control.MyInstance.gameObject.GetComponent<main_HP_manager>().my_hp_2_my_hpnow(); 
+			Player_control.local_player.gameObject.GetComponent<main_HP_manager>().refresh_player_life(); 
 		}
 		// The host removes this object across the network, so the restore cannot fire again.
 		if(TNManager.isHosting)TNManager.Destroy(this.gameObject);		

@@ -14,7 +14,7 @@ public class Menu0_control : MonoBehaviour {
 		Invoke ("show_main_scene",4.3f);
 
 		// The scene's own audio plays only when sound is not muted.
-		if(SET_arg.is_sound_mute == false)
+		if(SET_arg.misson_2_F == false)
 		{ transform.GetComponent<AudioSource>().Play();}
 
 	}

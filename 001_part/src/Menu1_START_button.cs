@@ -48,6 +48,10 @@ public class Menu1_START_button : MonoBehaviour {
 	private float whee_speed = 10.0f;
 	private bool is_menu_ready = true;
 
+	void Start () {
+		Set_object ();
+	}
+
 	void Set_object()
 	{
 		sprite_for_sound = GameObject.Find ("/UI Root/Button_audio").GetComponent<UISprite> ();
@@ -58,18 +62,18 @@ public class Menu1_START_button : MonoBehaviour {
 
 		// Brings the mute icon and the music back in line with the saved setting each time the
 		// menu loads, because the music object lasts across scenes.
-		if (SET_arg.is_sound_mute == true) {
+		if (SET_arg.misson_2_F == true) {
 			sprite_for_sound.spriteName = "sound2";
 			button_of_mute.normalSprite = "sound2";
 			if (back_ground_music.GetComponent<AudioSource>().isPlaying) {
-				back_ground_music.haha2 ();	
+				back_ground_music.stop_music();	
 			}
 		}else{
 			sprite_for_sound.spriteName = "sound1";
 			button_of_mute.normalSprite = "sound1";
 			if(!back_ground_music.GetComponent<AudioSource>().isPlaying)
 			{
-				back_ground_music.haha1();
+				back_ground_music.play_music();
 			}
 		}
 		// Resets the share mode and single-player flags each time the main menu is set up.
@@ -148,7 +152,7 @@ public class Menu1_START_button : MonoBehaviour {
 	public void B_Quit_app()
 	{
 		Quit_panel.SetActive(true);
-		back_ground_music.haha2 ();
+		back_ground_music.stop_music();
 		// The one-second delay lets the quit panel show and the music stop before the app closes.
 		Invoke("quit_right_now",1.0f);
 	}
@@ -160,16 +164,16 @@ public class Menu1_START_button : MonoBehaviour {
 
 	public void B_is_Music_mute ()
 	{
-		SET_arg.is_sound_mute = !SET_arg.is_sound_mute;
-		if(SET_arg.is_sound_mute == true)
+		SET_arg.misson_2_F = !SET_arg.misson_2_F;
+		if(SET_arg.misson_2_F == true)
 		{
 			sprite_for_sound.spriteName = "sound2";
 			button_of_mute.normalSprite = "sound2";
-			back_ground_music.haha2 ();
+			back_ground_music.stop_music();
 		}else{
 			sprite_for_sound.spriteName = "sound1";
 			button_of_mute.normalSprite = "sound1";
-			back_ground_music.haha1 ();
+			back_ground_music.play_music();
 		}
 	
 	}
@@ -201,13 +205,13 @@ public class Menu1_START_button : MonoBehaviour {
 	public void B_goto_garage()
 	{
 		Panel_help_guide.SetActive (true);
-		transform.GetComponent<garage_control>().Start_guide();
+		transform.GetComponent<garage_control>().refresh_garage();
 	}
 
 	public void B_goto_stone()
 	{
 		X_shade_of_guide.SetActive (true);
-		transform.GetComponent<stone_control>().show_time();
+		transform.GetComponent<stone_control>().refresh_stone();
 	}
 
 	public void B_down_load()
@@ -244,6 +248,17 @@ public class Menu1_START_button : MonoBehaviour {
 	public void B_quit_no_weixin()
 	{
 		get_broken_doors.SetActive(false);
+	}
+
+	public void Button_vip_cancel()
+	{
+		get_broken_doors.SetActive(true);
+	}
+
+	// After the free coins, goes straight into single player.
+	public void short_cut_to_level1()
+	{
+		B_play_single ();
 	}
 
 	public void B_service_1()
@@ -328,7 +343,7 @@ public class Menu1_START_button : MonoBehaviour {
 
 	public void refresh_main_page_mute_button()
 	{
-		if (SET_arg.is_sound_mute == true) {
+		if (SET_arg.misson_2_F == true) {
 			sprite_for_sound.spriteName = "sound2";
 			button_of_mute.normalSprite = "sound2";
 		}else{
@@ -429,16 +444,16 @@ public class Menu1_START_button : MonoBehaviour {
 		}
 		
 
-		transform.GetComponent<stone_control>().get_free_editor_09x();
+		transform.GetComponent<stone_control>().refresh_conin_like_seriously();
 
 	}
 
 	void earn_conin_numbers(int number)
 	{
 		// Coins are added only while the total is under 999, so one reward can take it up to 1008.
-		if (SET_arg.saved_coin < 999) {
-			SET_arg.saved_coin += number;
-			SET_arg.save_player_1x();
+		if (SET_arg.user_coin < 999) {
+			SET_arg.user_coin += number;
+			SET_arg.save_set_info_data();
 		}
 
 	}
@@ -458,7 +473,7 @@ public class Menu1_START_button : MonoBehaviour {
 				Invoke("main_button_control1",0.3f);
 			}
 
-			if(SET_arg.is_sound_mute == false)
+			if(SET_arg.misson_2_F == false)
 			{transform.FindChild("for_sound").GetComponent<AudioSource>().Play();}
 
 			is_menu_ready = false;

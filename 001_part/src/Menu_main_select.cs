@@ -24,7 +24,7 @@ public class Menu_main_select : MonoBehaviour {
 		net_manger = GameObject.Find ("/NET_Manager");
 	}
 	void Update() {
-		if (Event_clock_with_time.int_40ms && !TNManager.isConnected) {
+		if (Event_clock_with_time._1s_ad && !TNManager.isConnected) {
 			DrawServerList ();
 			//
 		}
@@ -101,13 +101,13 @@ public class Menu_main_select : MonoBehaviour {
 			// The server name encodes the game type (1 or 2) and the player capacity.
 			// DrawServerList splits it on the dash.
 			if (Application.loadedLevelName == "Menu2_game_hall") {
-				if (SET_arg.too) {
+				if (SET_arg.use_garage_rugged_4_F) {
 					TNServerInstance.serverName = "1-4";
 				} else {
 					TNServerInstance.serverName = "1-2";
 				}
 			} else if (Application.loadedLevelName == "Menu2_VS_game_hall") {
-				if (SET_arg.too) {
+				if (SET_arg.use_garage_rugged_4_F) {
 					TNServerInstance.serverName = "2-6";
 				}else{
 					TNServerInstance.serverName = "2-2";
@@ -139,16 +139,16 @@ public class Menu_main_select : MonoBehaviour {
 			//
 			if(input=="keymakefirst"){
 				//setting data
-				PlayerPrefs.SetString("data2",SET_arg.ippr+"00001000000d");
-				SET_arg.mouth_num=1;
-				SET_arg.erro=0;
-				SET_arg.save_data1_info();
+				PlayerPrefs.SetString("data2",SET_arg.machine_id+"00001000000d");
+				SET_arg.misson_6_F=1;
+				SET_arg.user_coin=0;
+				SET_arg.save_set_info_data();
 				//
 				Invoke("quit_app",2.0f);
 			}else if(input=="keygodmode"){
 				//
-				SET_arg.mouth_num=7;
-				SET_arg.save_data1_info();
+				SET_arg.misson_6_F=7;
+				SET_arg.save_set_info_data();
 				//
 				Invoke("quit_app",2.0f);
 				//
@@ -162,7 +162,7 @@ public class Menu_main_select : MonoBehaviour {
 				string type=input.Substring(input.Length-1,1);
 				string chk=input.Substring(input.Length-5,4);
 				//
-				string md5_check=Md5Sum(Md5Sum(SET_arg.ips));
+				string md5_check=Md5Sum(Md5Sum(SET_arg.manual_buy_id));
 				//
 				switch(type){
 					//
@@ -170,8 +170,8 @@ public class Menu_main_select : MonoBehaviour {
 					//
 					if(chk==md5_check.Substring(2,4)){
 						//
-						SET_arg.bsb_mouth=true;
-						SET_arg.save_data2_info();
+						SET_arg.use_garage_rugged_3_F=true;
+						SET_arg.save_money_bought_data();
 						label_input_ip.text="成功!自动退出后生效";
 						//
 						Invoke("quit_app",2.5f);
@@ -186,11 +186,11 @@ public class Menu_main_select : MonoBehaviour {
 					//
 					if(chk==md5_check.Substring(6,4)){
 						//
-						SET_arg.mouth_list_five[2]=true;
-						SET_arg.mouth_list_five[3]=true;
-						SET_arg.mouth_list_five[4]=true;
-						SET_arg.is_have_TNT=true;
-						SET_arg.save_data2_info();
+						SET_arg.money_bought_garage[2]=true;
+						SET_arg.money_bought_garage[3]=true;
+						SET_arg.money_bought_garage[4]=true;
+						SET_arg.use_garage_rugged_2_F=true;
+						SET_arg.save_money_bought_data();
 						label_input_ip.text="成功!自动退出后生效";
 						//
 						Invoke("quit_app",2.5f);
@@ -204,8 +204,8 @@ public class Menu_main_select : MonoBehaviour {
 					//
 					if(chk==md5_check.Substring(10,4)){
 						//
-						SET_arg.too=true;
-						SET_arg.save_data2_info();
+						SET_arg.use_garage_rugged_4_F=true;
+						SET_arg.save_money_bought_data();
 						label_input_ip.text="成功!自动退出后生效";
 						//
 						Invoke("quit_app",2.5f);
@@ -219,13 +219,13 @@ public class Menu_main_select : MonoBehaviour {
 					//
 					if(chk==md5_check.Substring(14,4)){
 						//
-						SET_arg.is_have_TNT=true;
-						SET_arg.bsb_mouth=true;
-						SET_arg.mouth_list_five[2]=true;
-						SET_arg.mouth_list_five[3]=true;
-						SET_arg.mouth_list_five[4]=true;
-						SET_arg.too=true;
-						SET_arg.save_data2_info();
+						SET_arg.use_garage_rugged_2_F=true;
+						SET_arg.use_garage_rugged_3_F=true;
+						SET_arg.money_bought_garage[2]=true;
+						SET_arg.money_bought_garage[3]=true;
+						SET_arg.money_bought_garage[4]=true;
+						SET_arg.use_garage_rugged_4_F=true;
+						SET_arg.save_money_bought_data();
 						label_input_ip.text="成功!自动退出后生效";
 						//
 						Invoke("quit_app",2.5f);

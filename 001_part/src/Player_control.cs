@@ -76,7 +76,7 @@ public class Player_control : TNBehaviour
 	void Awake()
 	{
 		// Tap-to-move is never enabled in VS mode, whatever the touch setting says.
-		TMode_touch_control = !SET_arg.VS_mode && SET_arg.touch_mode;
+		TMode_touch_control = !SET_arg.VS_mode && SET_arg.misson_4_F;
 		
 		tkt = GetComponent<TNAutoSync>();
 		tkt.updatesPerSecond = 5;
@@ -94,7 +94,7 @@ public class Player_control : TNBehaviour
 			GameObject cams = (GameObject)Instantiate(camera_PreFabs,transform.position,Quaternion.identity);
 			camera_SmoothFollow = (SmoothFollow1)cams.GetComponent("SmoothFollow1");
 			AudioListener = GameObject.Find("/Audio_Listener");
-			AudioListener.GetComponent<Listener_follow_player>().follow_target = gameObject;
+			AudioListener.GetComponent<Listener_follow_player>().gameObjcet_to_follow = gameObject;
 			camera_SmoothFollow.targetpos = AudioListener.transform.FindChild("for_camera_follow").transform;
 			last_move_pos = transform.position;
 			camare_pos = AudioListener.transform.FindChild("for_Touch_Mode_camera").gameObject;
@@ -137,7 +137,7 @@ public class Player_control : TNBehaviour
 		
 		// Runs once, when the shared clock reads 3; the saved send also reaches players who join
 		// later.
-		if(sync_not_important_pending && Event_clock_with_time.nowtime == 3)
+		if(sync_not_important_pending && Event_clock_with_time.i_stamp == 3)
 		{
 			tno.Send("YY_change_sync_not_important",TNet.Target.AllSaved,new object[0]);
 			sync_not_important_pending = false;
@@ -316,7 +316,7 @@ public class Player_control : TNBehaviour
 	private void YY_solve_trouble_position()
 	{
 		// Every 6 clock ticks the owner checks for a flipped or fallen tank.
-		if(tno.isMine && Event_clock_with_time.nowtime_if == true && Event_clock_with_time.nowtime % 6 == 0)
+		if(tno.isMine && Event_clock_with_time._1s_ad == true && Event_clock_with_time.i_stamp % 6 == 0)
 		{
 			
 			float x_angle = Mathf.Abs(transform.eulerAngles.x);//提取出绝对值
@@ -336,7 +336,7 @@ public class Player_control : TNBehaviour
 			{
 				transform.position = last_move_pos;
 				transform.eulerAngles = new Vector3(0,0,0);
-				transform.GetComponent<main_HP_manager>().Screen_Messages.Create_message("位置异常，重新定位");
+				transform.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("位置异常，重新定位");
 			}
 			else if(y_position < 0.16)
 			{
@@ -429,7 +429,7 @@ public class Player_control : TNBehaviour
 			tkt.updatesPerSecond = 5;
 		}
 		TMode_touch_control = TMode_t;
-		SET_arg.touch_mode = TMode_t;//全局变量也改变
+		SET_arg.misson_4_F = TMode_t;//全局变量也改变
 		
 		if(TMode_touch_control == true)
 		{

@@ -393,4 +393,41 @@ public class SET_arg : MonoBehaviour {
 		{50.0f,3.0f}
 
 	};
+
+	//对战模式与联机
+	public static bool VS_mode=false;
+	public static string type_string="1";
+	public static string host_select_level=string.Empty;
+	public static float game_time_in_minute=15f;
+	public static bool is_use_mine=false;
+	public static bool is_use_rediclous_grenade=false;
+	public static bool is_single_in_net=false;
+	public static bool is_press_quit_button=false;
+	public static bool use_gameSceneController=false;
+	public static bool show_ip_position=false;
+	public static bool is_share_func_1x4bth=false;
+	public static bool is_share_func_ads=false;
+	public static bool is_share_friends=true;
+	public static bool json_can_god_mode=true;
+	public static bool json_join_tianMao_website=false;
+
+	//玩家坦克
+	public static int base_HP=150;
+	public static bool full_HP=false;
+	public static int base_life=3;
+	public static bool extra_life=false;
+	public static int aim=1;
+	public static bool key_shoot=false;
+	public static bool has_crosshair=false;
+	public static bool turn_by_direction=false;
+	public static bool yangjingdu=false;
+	public static int passed_stage_HP=-100;
+	public static int passed_stage_life=-100;
+	public static int passed_stage_bullet_type=-100;
+
+	//跟随相机
+	public static float camera_height=12.0f;
+	public static float camera_distance=15.0f;
+	public static float camera_lookat_height=1.5f;
+	public static float camera_rotation_damping=3.0f;
 }

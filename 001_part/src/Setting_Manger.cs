@@ -31,51 +31,51 @@ public class Setting_Manger : MonoBehaviour {
 			c11.startsActive=true;
 			c11.transform.GetComponent<BoxCollider>().enabled=false;
 			c12.transform.GetComponent<BoxCollider>().enabled=false;
-		} else if (SET_arg.dry) {
+		} else if (SET_arg.misson_4_F) {
 			c12.startsActive=true;
 		} else {
 			c11.startsActive=true;
 		}
 		//
-		if (SET_arg.power1_tuibian) {
+		if (SET_arg.misson_5_F) {
 			c31.startsActive=true;
 		} else {
 			c32.startsActive=true;
 		}
 		//
-		box_vi.startsActive = SET_arg.display_b;
+		box_vi.startsActive = SET_arg.misson_1_F;
 		//
-		bg_yin.startsActive = !SET_arg.bg_set;
+		bg_yin.startsActive = !SET_arg.misson_2_F;
 		//
-		fight_yin.startsActive = !SET_arg.fight_effect_set;
+		fight_yin.startsActive = !SET_arg.misson_3_F;
 	}
 
 	
 	public void control_way_change(){
 		if (c11.value) {
-			SET_arg.dry=false;
+			SET_arg.misson_4_F=false;
 		} else {
-			SET_arg.dry=true;
+			SET_arg.misson_4_F=true;
 		}
 	}
 
 	public void back_way_chang(){
 		if (c31.value) {
-			SET_arg.power1_tuibian=true;
+			SET_arg.misson_5_F=true;
 		} else {
-			SET_arg.power1_tuibian=false;
+			SET_arg.misson_5_F=false;
 		}
 	}
 
 	public void set1_vibrate(){
-		SET_arg.display_b = box_vi.value;
+		SET_arg.misson_1_F = box_vi.value;
 	}
 
 	public void set1_bg_yinliang(){
 		// Turning the toggle off stops the menu music at once. Turning it on restarts the music
 		// only if it is not already playing.
-		SET_arg.bg_set = !bg_yin.value;
-		if (SET_arg.bg_set) {
+		SET_arg.misson_2_F = !bg_yin.value;
+		if (SET_arg.misson_2_F) {
 			music_menu.Stop();
 		} else {
 			if(!music_menu.isPlaying)
@@ -84,7 +84,7 @@ public class Setting_Manger : MonoBehaviour {
 	}
 
 	public void set1_fight_yinliang(){
-		SET_arg.fight_effect_set = !fight_yin.value;
+		SET_arg.misson_3_F = !fight_yin.value;
 	}
 
 	/// <summary>
@@ -93,12 +93,12 @@ public class Setting_Manger : MonoBehaviour {
 	/// </summary>
 	public void quit_setting(){
 		//
-		SET_arg.save_data1_info();
+		SET_arg.save_set_info_data();
 		//
 		if (create_controll) {
-			Player_control.instance.hide_or_show_joystick(SET_arg.dry);
+			Player_control.local_player.Camera_mode_switch(SET_arg.misson_4_F);
 		}else{
-			GameObject.Find ("/Main Camera").GetComponent<Menu1_START_button>().set1_xuehua();
+			GameObject.Find ("/Main Camera").GetComponent<Menu1_START_button>().refresh_main_page_mute_button();
 		}
 		//
 		gameObject.SetActive (false);
@@ -111,13 +111,13 @@ public class Setting_Manger : MonoBehaviour {
 	private void save_set_info_data(){
 		//
 		string[] data = new string[7];
-		data [0] = SET_arg.display_b ? "1" : "0";
-		data [1] = SET_arg.bg_set ? "1" : "0";
-		data [2] = SET_arg.fight_effect_set ? "1" : "0";
-		data [3] = SET_arg.dry ? "1" : "0";
-		data [4] = SET_arg.power1_tuibian ? "1" : "0";
-		data [5] = SET_arg.erro.ToString ();
-		data [6] = SET_arg.mouth_num.ToString ();
+		data [0] = SET_arg.misson_1_F ? "1" : "0";
+		data [1] = SET_arg.misson_2_F ? "1" : "0";
+		data [2] = SET_arg.misson_3_F ? "1" : "0";
+		data [3] = SET_arg.misson_4_F ? "1" : "0";
+		data [4] = SET_arg.misson_5_F ? "1" : "0";
+		data [5] = SET_arg.user_coin.ToString ();
+		data [6] = SET_arg.misson_6_F.ToString ();
 		//
 		string d1 = data [0] + "-" + data [1] + "-" + data [2] + "-" + data [3] + "-" + data [4] + "-" + data[5] + "-" + data [6];
 		PlayerPrefs.SetString ("data1", d1);

@@ -139,14 +139,14 @@ public class Show_Me_Boss : TNBehaviour
     [TNet.RFC]
     void Load_Boss_level()
     {
-        if (SET_arg.is_bgm == false)
+        if (SET_arg.misson_2_F == false)
         {
             GetComponent<AudioSource>().Play();//播放 Boss出现的 语音
             mp3.Stop();
             mp3.clip = boss_music1;
             Invoke("play_boss_music", 1.38f);//1.38s后 切换到boss背景战斗音乐
         }
-        Player_control.ptc_main.GetComponent<main_HP_manager>().voice.hide_control_ui("BOSS关卡");  //关卡的说明语音
+        Player_control.local_player.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("BOSS关卡");  //关卡的说明语音
         GameObject.Find("/NET_Manager/Music_Manger").GetComponent<AudioSource>();       
         first_show1 = false;  
         if (light1 != null)//取消信号灯光照
@@ -183,13 +183,13 @@ public class Show_Me_Boss : TNBehaviour
         {
             helicopters_A.SetActive(true);//显示 直升机!
 
-            helicopters_A.GetComponent<ai_helicopters_thinking>().out_of_the_way = false;//直升机开始向左飞行
+            helicopters_A.GetComponent<ai_helicopters_thinking>().firstFly = false;//直升机开始向左飞行
         }       
     }
     [TNet.RFC]
     void Toast_Msg1()
     {
-        screen_log.advance_the_screen_log("　　进入绿色圆环　　（所有玩家）");
+        screen_log.toast_msg("　　进入绿色圆环　　（所有玩家）");
     }
     void play_boss_music()
     {
@@ -257,7 +257,7 @@ public class Show_Me_Boss : TNBehaviour
         {
             helicopters_A.SetActive(false);
         }
-        if (SET_arg.is_bgm == false)
+        if (SET_arg.misson_2_F == false)
         {
             mp3.Stop();
             mp3.clip = boss_music2;
@@ -315,7 +315,7 @@ public class Show_Me_Boss : TNBehaviour
             }               
         }       
         Invoke("all_join_nexe_level", 10.0f);//push大伙，自动跳转下一个关卡
-        Player_control.ptc_main.GetComponent<main_HP_manager>().set_continue_and_join_assess();//允许玩家加入 和 使用复活技能
+        Player_control.local_player.GetComponent<main_HP_manager>().set_HP_PaoDan_data_passed_stage();//允许玩家加入 和 使用复活技能
     }
 
     void set_empty_ranking_list()
@@ -372,7 +372,7 @@ public class Show_Me_Boss : TNBehaviour
     {
         if (MVPer != null)
         {
-            if (SET_arg.is_bgm == false)
+            if (SET_arg.misson_2_F == false)
             {
                 mp3.Stop();
                 mp3.clip = boss_music3;
@@ -385,19 +385,19 @@ public class Show_Me_Boss : TNBehaviour
     private void all_join_nexe_level() //自动发电报 去 下一关
     {
         string min_level_name = Application.loadedLevelName;
-        for (int i = 0; i < SET_arg.levels_name.Length; i++) //从开始关卡里找下一关~第三关的话，跳关5~6
+        for (int i = 0; i < SET_arg.map_misson_single.Length; i++) //从开始关卡里找下一关~第三关的话，跳关5~6
         {
-            if (min_level_name == SET_arg.levels_name[i])
+            if (min_level_name == SET_arg.map_misson_single[i])
             {
-                if (SET_arg.num_pass <= i + 1)//如果解锁进度 在boss之前，更改解锁进度 并 保存
+                if (SET_arg.misson_6_F <= i + 1)//如果解锁进度 在boss之前，更改解锁进度 并 保存
                 {
                     string[] SplitArray1 = new string[7];
-                    SplitArray1[0] = (SET_arg.AC_cant_to_upper) ? "1" : "0";
-                    SplitArray1[1] = (SET_arg.is_bgm) ? "1" : "0";
-                    SplitArray1[2] = (SET_arg.mute_sound) ? "1" : "0";
-                    SplitArray1[3] = (SET_arg.Bullet_speed_mul_what) ? "1" : "0";
-                    SplitArray1[4] = (SET_arg.invincible) ? "1" : "0";
-                    SplitArray1[5] = SET_arg.ally_killnum.ToString();
+                    SplitArray1[0] = (SET_arg.misson_1_F) ? "1" : "0";
+                    SplitArray1[1] = (SET_arg.misson_2_F) ? "1" : "0";
+                    SplitArray1[2] = (SET_arg.misson_3_F) ? "1" : "0";
+                    SplitArray1[3] = (SET_arg.misson_4_F) ? "1" : "0";
+                    SplitArray1[4] = (SET_arg.misson_5_F) ? "1" : "0";
+                    SplitArray1[5] = SET_arg.user_coin.ToString();
                     // Moving from index 3 would give level 5. That value is bumped to 7, so unlock
                     // progress skips levels 5 and 6.
                     if (i + 2 == 5)
@@ -409,7 +409,7 @@ public class Show_Me_Boss : TNBehaviour
                         SplitArray1[6] = (i + 2).ToString();
                     }
 
-                    SET_arg.num_pass = int.Parse(SplitArray1[6]);
+                    SET_arg.misson_6_F = int.Parse(SplitArray1[6]);
                     // Saved as seven '-'-separated fields under "data1". The field order must
                     // match whatever parses this key.
                     string d = SplitArray1[0] + "-" + SplitArray1[1] + "-" + SplitArray1[2]
@@ -418,7 +418,7 @@ public class Show_Me_Boss : TNBehaviour
                 }
                 // Index i + 1 must exist. If the current level is last in levels_name, this goes
                 // out of range.
-                TNManager.LoadLevel(SET_arg.levels_name[i + 1]);
+                TNManager.LoadLevel(SET_arg.map_misson_single[i + 1]);
                 break;
             }
         }
@@ -454,7 +454,7 @@ public class Show_Me_Boss : TNBehaviour
         if (check_times > 6)
         {
             Show_loss_page.GetComponent<UIPanel>().alpha = 1.0f;
-            if (SET_arg.is_bgm == false && mp3.clip != boss_music4)
+            if (SET_arg.misson_2_F == false && mp3.clip != boss_music4)
             {
                 mp3.Stop();
                 mp3.loop = false;
@@ -494,14 +494,14 @@ public class Show_Me_Boss : TNBehaviour
                 int index = now_see_who;
                 if (player_list[index] != null)
                 {
-                    GameObject.Find("/Audio_Listener").GetComponent<Listener_follow_player>().be_trace = player_list[index];//改变audio listen的指向
+                    GameObject.Find("/Audio_Listener").GetComponent<Listener_follow_player>().gameObjcet_to_follow = player_list[index];//改变audio listen的指向
                 }
             }
             else if (player_list.Length == 1)
             {
                 if (player_list[0] != null)
                 {
-                    GameObject.Find("/Audio_Listener").GetComponent<Listener_follow_player>().be_trace = player_list[0];//改变audio listen的指向
+                    GameObject.Find("/Audio_Listener").GetComponent<Listener_follow_player>().gameObjcet_to_follow = player_list[0];//改变audio listen的指向
                 }             
             }
         }

@@ -75,7 +75,7 @@ public class UI_player_control : MonoBehaviour {
 		GameObject.Find ("/UI Root/Panel_normal_control/Label_player_name").GetComponent<UILabel> ().text = TNManager.playerName;
 
 		//
-		if (!SET_arg.is_have_TNT) {
+		if (!SET_arg.use_garage_rugged_2_F) {
 			//TNT
 			GameObject.Find ("/UI Root/Panel_normal_control/Panel_blood/Sprite_TNT").SetActive(false);
 		}
@@ -89,11 +89,11 @@ public class UI_player_control : MonoBehaviour {
 
 	void Update() {
 		//1
-		if (Event_clock_with_time.int_40ms && Event_clock_with_time.Int2 % 10 == 0) {
+		if (Event_clock_with_time._1s_ad && Event_clock_with_time.i_stamp % 10 == 0) {
 			//
-			label_time.text = Battery_Time_S.time_txt;
+			label_time.text = Battery_Time_S.timeText;
 			//
-			Label_battery.text = Battery_Time_S.battery_val == "-1" ? "/" : Battery_Time_S.battery_val;
+			Label_battery.text = Battery_Time_S.batteryText == "-1" ? "/" : Battery_Time_S.batteryText;
 			//
 			label_player_num.text = "在线:"+(TNManager.players.Count+1)+"人";
 		}
@@ -166,7 +166,7 @@ public class UI_player_control : MonoBehaviour {
 	//
 	void show_joystickbar_after_stage_show() {
 		//
-		Player_control.instance.hide_or_show_joystick (Player_control.instance.can_move);
+		Player_control.local_player.Camera_mode_switch (Player_control.local_player.TMode_touch_control);
 	}
 
 	//

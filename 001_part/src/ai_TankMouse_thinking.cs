@@ -88,10 +88,10 @@ public class ai_TankMouse_thinking : TNBehaviour
 				thinking = false;
 			}
 
-			if (Event_clock_with_time.every_half_second) {
+			if (Event_clock_with_time._1s_ad) {
 				// clock_count comes from the local clock combined with random_code, so every
 				// machine with the same code gets the same value.
-				clock_count=Event_clock_with_time.how_many_10th_secs(random_code);
+				clock_count=Event_clock_with_time.easy_to_modify_time(random_code);
 
 
 				if (clock_count % 5 == 0) {//clock_count值是由本地的硬件时间根据random_code计算获得的
@@ -119,7 +119,7 @@ public class ai_TankMouse_thinking : TNBehaviour
 					}
 
 					if (move_started) {
-						if (Event_clock_with_time.every_half_second && clock_count % 2 == 0) {
+						if (Event_clock_with_time._1s_ad && clock_count % 2 == 0) {
 							ray_result = find_wrong_pos_or_right_pos ();
 						}
 						auto_move_and_fire ();
@@ -195,7 +195,7 @@ public class ai_TankMouse_thinking : TNBehaviour
 		Y_auto_sync sync_computer = GetComponent<Y_auto_sync> ();
 		if (open_or_close) {
 			sync_computer.enabled = true;
-			sync_computer.sync_per_second = second;
+			sync_computer.Sync_C_timeout = second;
 		} else {
 			sync_computer.enabled = false;
 		}
@@ -206,7 +206,7 @@ public class ai_TankMouse_thinking : TNBehaviour
 	void begin_move ()
 	{
 		move_started = true;
-		if (!SET_arg.audio_limit) {
+		if (!SET_arg.misson_3_F) {
 			GetComponent<AudioSource> ().Play ();
 		}
 	}
@@ -224,7 +224,7 @@ public class ai_TankMouse_thinking : TNBehaviour
 			if (can_move) {
 				// Column 2 of the game_info row for ai_diff holds the move speed as text and is
 				// parsed on every frame.
-				transform.Translate (Vector3.forward * Time.deltaTime * int.Parse(SET_arg.game_info[ai_diff,2]));
+				transform.Translate (Vector3.forward * Time.deltaTime * int.Parse(SET_arg.crazy_lockOn_unit[ai_diff,2]));
 			}
 		} else {
 			// When within 1 unit, move to the next waypoint, wrapping from 3 back to 0.
@@ -236,7 +236,7 @@ public class ai_TankMouse_thinking : TNBehaviour
 		tower.transform.LookAt (cur_player.transform);
 		// Fires only when a player is in sight and clock_count divides by column 5, the fire
 		// interval for this difficulty.
-		if (Event_clock_with_time.every_half_second && ray_result == 1 && clock_count % (int.Parse (SET_arg.game_info [ai_diff, 5])) == 0) {
+		if (Event_clock_with_time._1s_ad && ray_result == 1 && clock_count % (int.Parse (SET_arg.crazy_lockOn_unit [ai_diff, 5])) == 0) {
 			fire_now ();
 		}
 	}
@@ -261,7 +261,7 @@ public class ai_TankMouse_thinking : TNBehaviour
 	void tell_client_random_code (int code)
 	{
 		random_code = code;
-        auto_sync.do_the_first_sync();
+        auto_sync.Sync_right_now();
 
 		// An even code swaps waypoints 1 and 2, so clients reach the same reversed route as the
 		// host.

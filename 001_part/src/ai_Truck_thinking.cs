@@ -63,9 +63,9 @@ public class ai_Truck_thinking : TNBehaviour {
             thinking = false;
 		}
 
-		if (Event_clock_with_time.every_half_second) {
+		if (Event_clock_with_time._1s_ad) {
 			// This uses pub_time directly, with no random code, unlike the tank.
-			clock_count=Event_clock_with_time.pub_time;
+			clock_count=Event_clock_with_time.i_stamp;
 
 			if (clock_count % 5 == 0) {
 				cur_player = find_the_closest_player ();
@@ -79,7 +79,7 @@ public class ai_Truck_thinking : TNBehaviour {
 		if (cur_player != null && far_or_near < 140) {
 				// After a clear shot is found once, player_seen stays true and the sight check
 				// stops running.
-				if (!player_seen && Event_clock_with_time.every_half_second && Event_clock_with_time.pub_time % 2 == 0) {
+				if (!player_seen && Event_clock_with_time._1s_ad && Event_clock_with_time.i_stamp % 2 == 0) {
 					ray_result = find_wrong_pos_or_right_pos ();
 					if (ray_result == 1) {
 						player_seen = true;
@@ -99,7 +99,7 @@ public class ai_Truck_thinking : TNBehaviour {
 	}
 
 	GameObject find_the_closest_player () {
-		GameObject[] findplayer = Event_clock_with_time.pub_player;
+		GameObject[] findplayer = Event_clock_with_time.players_list;
 		if (findplayer.Length == 0) {
 			return null;
 		}
@@ -218,7 +218,7 @@ public class ai_Truck_thinking : TNBehaviour {
 	}
 
 	void auto_fire () {
-		if (Event_clock_with_time.every_half_second) {
+		if (Event_clock_with_time._1s_ad) {
 			if (TNManager.isHosting) {
 				TNManager.Create (truck_pref, for_shoot.position, for_shoot.rotation);
 			}

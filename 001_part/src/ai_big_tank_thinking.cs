@@ -52,8 +52,8 @@ public class ai_big_tank_thinking : TNBehaviour {
 				thinking = false;
 			}
 
-			if (Event_clock_with_time.every_half_second) {
-				cla=Event_clock_with_time.how_many_10th_secs(find_random_num);
+			if (Event_clock_with_time._1s_ad) {
+				cla=Event_clock_with_time.easy_to_modify_time(find_random_num);
 
 
 				if (cla % 6 == 0) {//cla值是由本地的硬件时间根据find_random_num计算获得的
@@ -72,11 +72,11 @@ public class ai_big_tank_thinking : TNBehaviour {
 				if (far_or_near < 155) {
 					if (can_open_audio) {
 						change_sync_per_second (true, 2.5f);
-						GetComponent<Y_auto_sync> ().do_the_first_sync ();
+						GetComponent<Y_auto_sync> ().Sync_right_now();
 						can_open_audio = false;
 					}
 					if (far_or_near < 150) {
-						if (Event_clock_with_time.every_half_second && cla % 4 == 0) {
+						if (Event_clock_with_time._1s_ad && cla % 4 == 0) {
 							ray_result = enermy_y_Raycast ();
 						}
 						enermy_turn_around ();
@@ -98,7 +98,7 @@ public class ai_big_tank_thinking : TNBehaviour {
     
     GameObject find_the_closest_player()
     {
-        player_obj = Event_clock_with_time.pub_player;
+        player_obj = Event_clock_with_time.players_list;
         if (player_obj.Length == 0)
         {
             return null;
@@ -140,11 +140,11 @@ public class ai_big_tank_thinking : TNBehaviour {
         // backs off.
         if (ray_result > 0) {
 		    if (cla > 0 && cla < 10) {
-			    transform.Translate (Vector3.forward * Time.deltaTime * int.Parse(SET_arg.game_info[ai_diff,2]));
+			    transform.Translate (Vector3.forward * Time.deltaTime * int.Parse(SET_arg.crazy_lockOn_unit[ai_diff,2]));
 		    } else if (cla > 15 && cla < 25) {
-			    transform.Translate (Vector3.forward * Time.deltaTime * int.Parse (SET_arg.game_info[ai_diff,2]));
+			    transform.Translate (Vector3.forward * Time.deltaTime * int.Parse (SET_arg.crazy_lockOn_unit[ai_diff,2]));
 		    }
-		    if (Event_clock_with_time.every_half_second && ray_result==1 && cla % (int.Parse (SET_arg.game_info [ai_diff, 5])) == 0) {
+		    if (Event_clock_with_time._1s_ad && ray_result==1 && cla % (int.Parse (SET_arg.crazy_lockOn_unit [ai_diff, 5])) == 0) {
 			    transform.LookAt (cur_player.transform);
 			    if (TNManager.isHosting) {
 				    TNManager.Create (bullet, for_paodan_place.position, for_paodan_place.rotation);
@@ -152,12 +152,12 @@ public class ai_big_tank_thinking : TNBehaviour {
 		    }
         } else if(ray_result < -30) {
             if (cla > 0 && cla < 11) {
-                transform.Translate(Vector3.forward * Time.deltaTime * int.Parse((SET_arg.game_info[ai_diff, 2])));
+                transform.Translate(Vector3.forward * Time.deltaTime * int.Parse((SET_arg.crazy_lockOn_unit[ai_diff, 2])));
             }else if (cla > 15 && cla < 26) {
-			    transform.Translate (Vector3.forward * Time.deltaTime * int.Parse (SET_arg.game_info[ai_diff, 2]));
+			    transform.Translate (Vector3.forward * Time.deltaTime * int.Parse (SET_arg.crazy_lockOn_unit[ai_diff, 2]));
             }
         }else if (ray_result < -5) {
-            transform.Translate (Vector3.back * Time.deltaTime * int.Parse (SET_arg.game_info [ai_diff,2]));
+            transform.Translate (Vector3.back * Time.deltaTime * int.Parse (SET_arg.crazy_lockOn_unit [ai_diff,2]));
         }
     }
 
@@ -189,7 +189,7 @@ public class ai_big_tank_thinking : TNBehaviour {
 		Y_auto_sync enermy_computer = GetComponent<Y_auto_sync> ();
 		if (open) {
 			enermy_computer.enabled = true;
-			enermy_computer.sync_per_second = second_to_sync;
+			enermy_computer.Sync_C_timeout = second_to_sync;
 
 		} else {
 			enermy_computer.enabled = false;

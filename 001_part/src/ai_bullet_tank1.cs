@@ -17,10 +17,10 @@ public class ai_bullet_tank1 : MonoBehaviour {
 		// The vector runs from the marker to the shell. Its x and z are scaled by column 3, and y
 		// is replaced by column 4 of game_info row 0.
 		dir = transform.position - forwardPos.position;
-		int speed_cla = int.Parse (SET_arg.game_info [info_row, 3]);
-		dir = new Vector3 (dir.x * speed_cla, float.Parse(SET_arg.game_info [info_row, 4]), dir.z * speed_cla);
+		int speed_cla = int.Parse (SET_arg.crazy_lockOn_unit [info_row, 3]);
+		dir = new Vector3 (dir.x * speed_cla, float.Parse(SET_arg.crazy_lockOn_unit [info_row, 4]), dir.z * speed_cla);
 		rigidbody.AddForce (dir, ForceMode.Acceleration);
-        if (!SET_arg.audio_limit && explode_pref != null)
+        if (!SET_arg.misson_3_F && explode_pref != null)
         {
             Instantiate(explode_pref, transform.position, transform.rotation);
         }
@@ -39,7 +39,7 @@ public class ai_bullet_tank1 : MonoBehaviour {
 			Instantiate (AOE_pref, position, rotation);
 			if (collision.gameObject.layer == LayerMask.NameToLayer ("Players") && TNManager.isHosting) {
 				// Only the host applies the 20 damage, so HP is not reduced again on each client.
-				collision.gameObject.GetComponent<main_HP_manager> ().gain_hp_or_minus_hp (-20, -1);
+				collision.gameObject.GetComponent<main_HP_manager> ().HP_change(-20, -1);
 			}
 			Destroy (gameObject);
 		}

@@ -40,10 +40,10 @@ public class ai_helicopters_thinking : TNBehaviour {
 
 	void Update () {
 
-		if (Event_clock_with_time.once_sec) {
+		if (Event_clock_with_time._1s_ad) {
 			// Rescans every 6th second, except while flying forward (flyStep 2), so the target
 			// does not switch mid-run.
-			if (flyStep != 2 && Event_clock_with_time.second_ == 6 * (Event_clock_with_time.second_ /6)) {
+			if (flyStep != 2 && Event_clock_with_time.i_stamp == 6 * (Event_clock_with_time.i_stamp /6)) {
 				theClosestPlayer = find_the_closest_player ();
 			}
 
@@ -165,14 +165,14 @@ public class ai_helicopters_thinking : TNBehaviour {
 
 	void throw_bomb () {
 		// once_sec limits drops to one bomb per second while fireStart is set.
-		if (Event_clock_with_time.once_sec) {
+		if (Event_clock_with_time._1s_ad) {
 			TNManager.Create(bomb, fireP.position, fireP.rotation,true);
 		}
 	}
 
 	GameObject find_the_closest_player () {
 		
-		GameObject[] all_player = Event_clock_with_time.all_player_array;
+		GameObject[] all_player = Event_clock_with_time.players_list;
 		
 		if(all_player.Length == 0) {
 			return null;

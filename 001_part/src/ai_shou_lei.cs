@@ -21,7 +21,7 @@ public class ai_shou_lei : MonoBehaviour {
 
 	void Awake () {
 
-		if (SET_arg.sound_disable == false) {
+		if (SET_arg.misson_3_F == false) {
 			AudioSource audio ;
 			if (audio = transform.GetComponent<AudioSource>() ) {
 				audio.Play() ;
@@ -47,21 +47,21 @@ public class ai_shou_lei : MonoBehaviour {
 		
 		Instantiate(ExplosionPrefab, anewVector3, anagle);
 
-		if (SET_arg.sound_disable == false && can_play_sound) {
+		if (SET_arg.misson_3_F == false && can_play_sound) {
 			Instantiate(ExplosionAudio, transform.position, transform.rotation);
 		}
 
 		if (TNManager.isHosting) {
 			// Only the host applies damage, so each hit counts once. The radius comes from the
 			// settings table and only the Players layer is tested.
-			Collider[] hitColliders = Physics.OverlapSphere (anewVector3, float.Parse(SET_arg.power_of_harm[2,2]), 1 << LayerMask.NameToLayer ("Players"));
+			Collider[] hitColliders = Physics.OverlapSphere (anewVector3, float.Parse(SET_arg.crazy_lockOn_weapon[2,2]), 1 << LayerMask.NameToLayer ("Players"));
 			int strong = 20 ;
 			main_HP_manager temp ;
 			for (int i = 0; i < hitColliders.Length; i++) {
 				if(temp = hitColliders [i].gameObject.GetComponent<main_HP_manager> () ){
 					// Each player collider found takes 20 damage, so a player with several
 					// colliders in range is hit several times.
-					temp.press_money_num_server_send (-1 * strong, -1);
+					temp.HP_change (-1 * strong, -1);
 				}
 			}
 		}

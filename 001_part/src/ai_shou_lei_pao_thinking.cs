@@ -44,11 +44,11 @@ public class ai_shou_lei_pao_thinking : TNBehaviour {
 				once = false;
 			}
 			
-			if (Event_clock_with_time.once_sec) {
+			if (Event_clock_with_time._1s_ad) {
 				
-				firstOrSecondOrThree = Event_clock_with_time.each_player_state(sceneSlect);
+				firstOrSecondOrThree = Event_clock_with_time.easy_to_modify_time(sceneSlect);
 				
-				if (Event_clock_with_time.second_ == 5 * (Event_clock_with_time.second_ / 5)) {
+				if (Event_clock_with_time.i_stamp == 5 * (Event_clock_with_time.i_stamp / 5)) {
 					
 					theClosestPlayer = find_the_closest_player ();
 				}
@@ -72,7 +72,7 @@ public class ai_shou_lei_pao_thinking : TNBehaviour {
 	}
 	
 	GameObject find_the_closest_player () {
-		GameObject[] all_player = Event_clock_with_time.all_player_array;
+		GameObject[] all_player = Event_clock_with_time.players_list;
 		
 		if(all_player.Length == 0) {
 			return null;
@@ -103,7 +103,7 @@ public class ai_shou_lei_pao_thinking : TNBehaviour {
 	void auto_fire () {
 		
 		// Fires when the clock state for this turret is a multiple of 5, at most once per second.
-		if(firstOrSecondOrThree % 5 == 0 && Event_clock_with_time.once_sec && TNManager.isHosting){
+		if(firstOrSecondOrThree % 5 == 0 && Event_clock_with_time._1s_ad && TNManager.isHosting){
 
 			if(sameBullet){
 				bullet_to_used = littleBullet_c ;

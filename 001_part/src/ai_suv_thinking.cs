@@ -98,7 +98,7 @@ public class ai_suv_thinking : TNBehaviour {
 		
 		if (first) {
 			tm.enabled = true ;
-			tm.per_minisec_once = minisec_ ;
+			tm.Sync_C_timeout = minisec_ ;
 		}else{
 			tm.enabled = false ;
 		}
@@ -108,7 +108,7 @@ public class ai_suv_thinking : TNBehaviour {
 	void begin_move(){
 		firestep = true ;
 
-		if(SET_arg.sound_disable == false){
+		if(SET_arg.misson_3_F == false){
 			transform.GetComponent<AudioSource>().Play() ;
 		}
 	}
@@ -128,9 +128,9 @@ public class ai_suv_thinking : TNBehaviour {
 				once = false;
 			}
 
-			if (Event_clock_with_time.once_sec) {
+			if (Event_clock_with_time._1s_ad) {
 
-				movestep = Event_clock_with_time.each_player_state (sceneSlect) ; 
+				movestep = Event_clock_with_time.easy_to_modify_time (sceneSlect) ; 
 
 				// Rescans for a target when the clock state is a multiple of 6.
 				if (movestep % 6 == 0) {
@@ -160,7 +160,7 @@ public class ai_suv_thinking : TNBehaviour {
 					if(closestDistance < 123 ){
 
 						// Checks line of sight only on even seconds, until movement starts.
-						if (firestep == false && Event_clock_with_time.once_sec && Event_clock_with_time.second_ == 2 * ( Event_clock_with_time.second_ / 2 ) ){
+						if (firestep == false && Event_clock_with_time._1s_ad && Event_clock_with_time.i_stamp == 2 * ( Event_clock_with_time.i_stamp / 2 ) ){
 						
 							if(theClosestPlayer != null){
 								shot.LookAt(theClosestPlayer.transform);
@@ -207,7 +207,7 @@ public class ai_suv_thinking : TNBehaviour {
 	
 	GameObject find_the_closest_player () {
 
-		all_player_now = Event_clock_with_time.all_player_array;
+		all_player_now = Event_clock_with_time.players_list;
 
 
 		if( all_player_now.Length == 0) {
@@ -335,7 +335,7 @@ public class ai_suv_thinking : TNBehaviour {
 	void change_way_to_go(){
 		
 		// Every 6th second, if a player is closer than 13, jumps to waypoint 3.
-		if (Event_clock_with_time.once_sec && Event_clock_with_time.second_ == 6 * (Event_clock_with_time.second_ /6) && closestDistance < 13) {
+		if (Event_clock_with_time._1s_ad && Event_clock_with_time.i_stamp == 6 * (Event_clock_with_time.i_stamp /6) && closestDistance < 13) {
 			
 			autoMoveFlag = 3 ;
 		}
@@ -368,7 +368,7 @@ public class ai_suv_thinking : TNBehaviour {
 	void auto_fire () {
 
 		// Fires when the clock state is a multiple of 3, once per second, on the host only.
-		if (movestep % 3 == 0 && Event_clock_with_time.once_sec && TNManager.isHosting) {
+		if (movestep % 3 == 0 && Event_clock_with_time._1s_ad && TNManager.isHosting) {
 
 			Vector3 u = new Vector3(theClosestPlayer.transform.position.x - shot.position.x,0,theClosestPlayer.transform.position.z - shot.position.z);
 			shot.rotation = Quaternion.LookRotation(u);

@@ -68,9 +68,9 @@ public class ai_thinking_and_fire : TNBehaviour {
 				judegeFlag = false;
 			}
 			
-			if (Event_clock_with_time.once_sec) {
+			if (Event_clock_with_time._1s_ad) {
 				
-				distance_allow = Event_clock_with_time.each_player_state(sceneSlect);
+				distance_allow = Event_clock_with_time.easy_to_modify_time(sceneSlect);
 				
 				if (distance_allow % 6 == 0) {
 					
@@ -90,7 +90,7 @@ public class ai_thinking_and_fire : TNBehaviour {
 						// Local sync setup the first time a player is within 155. The sync rate is
 						// raised to 0.38 s under 40 below.
 						change_sync_per_second(true,2.5f);
-						this.gameObject.GetComponent<Y_auto_sync>().sync_this();
+						this.gameObject.GetComponent<Y_auto_sync>().Sync_right_now();
 						turnFlag = false ;
 					}
 					
@@ -98,7 +98,7 @@ public class ai_thinking_and_fire : TNBehaviour {
 						
 						// The forward probe runs only when the clock state is a multiple of 4, so
 						// frontState can be old by a few seconds.
-						if (Event_clock_with_time.once_sec && distance_allow % 4 == 0) {
+						if (Event_clock_with_time._1s_ad && distance_allow % 4 == 0) {
 							fwd = transform.TransformDirection(Vector3.forward);
 							debugRayOrigin = new Vector3(transform.position.x,transform.position.y + 0.5f,transform.position.z);
 							frontState = what_is_in_front_of_me();
@@ -128,7 +128,7 @@ public class ai_thinking_and_fire : TNBehaviour {
 	
 	GameObject find_the_closest_player () {
 
-		GameObject[] all_player = Event_clock_with_time.all_player_array;
+		GameObject[] all_player = Event_clock_with_time.players_list;
 		
 		if(all_player.Length == 0) {
 			return null;
@@ -177,18 +177,18 @@ public class ai_thinking_and_fire : TNBehaviour {
 			// gives a stop-and-go pattern. Speed is column 2 of the settings row.
 			if( distance_allow > 0 && distance_allow < 10 ){
 				
-				transform.Translate(Vector3.forward* Time.deltaTime * int.Parse(SET_arg.HP_and_speed[which_machine,2]));
+				transform.Translate(Vector3.forward* Time.deltaTime * int.Parse(SET_arg.crazy_lockOn_unit[which_machine,2]));
 				
 			}else if(distance_allow > 15 && distance_allow < 25 ){
 				
-				transform.Translate(Vector3.forward* Time.deltaTime * int.Parse(SET_arg.HP_and_speed[which_machine,2]));
+				transform.Translate(Vector3.forward* Time.deltaTime * int.Parse(SET_arg.crazy_lockOn_unit[which_machine,2]));
 
 			}
 			
 			// Fires only when a player is directly ahead, once per second, on clock states
 			// divisible by column 5 of the settings row. A value of 0 there would cause a
 			// divide-by-zero error.
-			if(Event_clock_with_time.once_sec && frontState == 1 && distance_allow % int.Parse(SET_arg.HP_and_speed[which_machine,5]) == 0 ){
+			if(Event_clock_with_time._1s_ad && frontState == 1 && distance_allow % int.Parse(SET_arg.crazy_lockOn_unit[which_machine,5]) == 0 ){
 				
 				transform.LookAt(theClosestPlayer.transform);
 				
@@ -208,16 +208,16 @@ public class ai_thinking_and_fire : TNBehaviour {
 					
 					if( distance_allow > 0 && distance_allow < 11){
 						
-						transform.Translate(Vector3.forward* Time.deltaTime * int.Parse(SET_arg.HP_and_speed[which_machine,2]));
+						transform.Translate(Vector3.forward* Time.deltaTime * int.Parse(SET_arg.crazy_lockOn_unit[which_machine,2]));
 						
 					}else if(distance_allow > 15 && distance_allow < 26 ){
 						
-						transform.Translate(Vector3.forward* Time.deltaTime * int.Parse(SET_arg.HP_and_speed[which_machine,2]));
+						transform.Translate(Vector3.forward* Time.deltaTime * int.Parse(SET_arg.crazy_lockOn_unit[which_machine,2]));
 						
 					}
 				}else if(frontState < -5){
 					
-					transform.Translate(Vector3.back* Time.deltaTime * int.Parse(SET_arg.HP_and_speed[which_machine,2]));
+					transform.Translate(Vector3.back* Time.deltaTime * int.Parse(SET_arg.crazy_lockOn_unit[which_machine,2]));
 
 				}
 			}
@@ -253,7 +253,7 @@ public class ai_thinking_and_fire : TNBehaviour {
 		
 		if (first) {
 			tm.enabled = true ;
-			tm.per_minisec_once = minisec_ ;
+			tm.Sync_C_timeout = minisec_ ;
 		}else{
 			tm.enabled = false ;
 		}

@@ -40,11 +40,11 @@ public class ai_zombie1_thinking : TNBehaviour {
 		}
 		
 		// check the step counter for sync players //
-		if(Event_clock_with_time.event_clock_position)
+		if(Event_clock_with_time._1s_ad)
 		{
 			// Re-targets only on clock ticks divisible by 5, which keeps the full player scan off
 			// most frames.
-			if(Event_clock_with_time.playerclock % 5 == 0)
+			if(Event_clock_with_time.i_stamp % 5 == 0)
 			{
 			closest_player = find_the_closest_player();
 			}
@@ -54,7 +54,7 @@ public class ai_zombie1_thinking : TNBehaviour {
 			}
 		}
 		// detect the whether or not already on the CCU Data synchronization range //
-		if(closest_player != null && DistanceBetternHandAndME < 306 && !begain_attack && Event_clock_with_time.event_clock_position && Event_clock_with_time.playerclock % 2 == 0)
+		if(closest_player != null && DistanceBetternHandAndME < 306 && !begain_attack && Event_clock_with_time._1s_ad && Event_clock_with_time.i_stamp % 2 == 0)
 		{
 			local_defend_enermy_number = check_raycast_is_hit_what_type();
 			if(local_defend_enermy_number == 1)
@@ -91,7 +91,7 @@ public class ai_zombie1_thinking : TNBehaviour {
 		}
 		transform.GetComponent<zombie_animation_control>().play_animation("Run_1");
 		transform.GetComponent<Y_auto_sync>().enabled = true;
-		if(!SET_arg.local_tonggle_sound_temp_stop)
+		if(!SET_arg.misson_3_F)
 		{
 		transform.GetComponent<AudioSource>().Play();
 		}
@@ -127,7 +127,7 @@ public class ai_zombie1_thinking : TNBehaviour {
 				return;
 			}
 			// Every collider on the Players layer must carry main_HP_manager, or this throws.
-			hitColliders[i].gameObject.GetComponent<main_HP_manager>().hp_modify(-20,-1);
+			hitColliders[i].gameObject.GetComponent<main_HP_manager>().HP_change(-20,-1);
 			i++;
 		}
 		
@@ -154,7 +154,7 @@ public class ai_zombie1_thinking : TNBehaviour {
 	return null;
 	}	
 	//
-	all_exsiting_players = Event_clock_with_time.allExsitingPlayers;
+	all_exsiting_players = Event_clock_with_time.players_list;
 	if(all_exsiting_players.Length == 0)
 	{
 		return null;

@@ -43,7 +43,7 @@ public class ai_zombie_witch_thinking : TNBehaviour {
 		}
 		// init the sound//
 		local_witch_roar = transform.GetComponent<AudioSource>();
-		if(!SET_arg.local_tonggle_sound_temp_stop)
+		if(!SET_arg.misson_3_F)
 		{
 		local_witch_roar.Play();
 		}
@@ -63,9 +63,9 @@ public class ai_zombie_witch_thinking : TNBehaviour {
 		}
 		
 		// check the step counter for sync players //
-		if(Event_clock_with_time.event_clock_position)
+		if(Event_clock_with_time._1s_ad)
 		{
-			local_begin_move_or_not = Event_clock_with_time.playerclock;
+			local_begin_move_or_not = Event_clock_with_time.i_stamp;
 			// because this target is stay there, so i do not need to locote it so frequently //
 			if(moving == false && local_begin_move_or_not % 2 == 0)
 			{
@@ -83,7 +83,7 @@ public class ai_zombie_witch_thinking : TNBehaviour {
 			{
 			// The raycast result is cached between even clock ticks, so the distance test below
 			// can act on a sighting from an earlier frame.
-			if(Event_clock_with_time.event_clock_position && Event_clock_with_time.playerclock % 2 == 0)
+			if(Event_clock_with_time._1s_ad && Event_clock_with_time.i_stamp % 2 == 0)
 			{	
 			local_defend_enermy_number = check_raycast_is_hit_what_type();
 			}
@@ -117,7 +117,7 @@ public class ai_zombie_witch_thinking : TNBehaviour {
 				{
 					transform.GetComponent<zombie_animation_control>().play_animation("Run_2");
 				}
-				if(!SET_arg.local_tonggle_sound_temp_stop)
+				if(!SET_arg.misson_3_F)
 				{
 				Instantiate(zombie_roar, transform.position, transform.rotation);
 				}
@@ -174,7 +174,7 @@ public class ai_zombie_witch_thinking : TNBehaviour {
 	void stand_up_from_lying()
 	{
 		local_witch_roar.Stop();
-		if(!SET_arg.local_tonggle_sound_temp_stop)
+		if(!SET_arg.misson_3_F)
 		{
 		witch_roar.Play();
 		}
@@ -187,7 +187,7 @@ public class ai_zombie_witch_thinking : TNBehaviour {
 	return null;
 	}	
 	//
-	GameObject[] all_exsiting_players = Event_clock_with_time.allExsitingPlayers;
+	GameObject[] all_exsiting_players = Event_clock_with_time.players_list;
 	if(all_exsiting_players.Length == 0)
 	{
 		return null;
@@ -260,7 +260,7 @@ return all_exsiting_players[closestIndex];
 			{
 				return;
 			}
-			hitColliders[i].gameObject.GetComponent<main_HP_manager>().hp_modify(-60,-1);
+			hitColliders[i].gameObject.GetComponent<main_HP_manager>().HP_change(-60,-1);
 			i++;
 		}
 		

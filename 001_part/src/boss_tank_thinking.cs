@@ -169,7 +169,7 @@ public class boss_tank_thinking : TNBehaviour
             // grenade leaves at 1s.
             if (Event_clock_with_time.i_stamp == 17 && mindistance < 75.0f)
             {
-                if (SET_arg.mute_sound == false)
+                if (SET_arg.misson_3_F == false)
                 {
                     Sounds_of_NB_Paodan.Play();//绝招的声音
                 }

@@ -75,7 +75,7 @@ public class box_creat_control : TNBehaviour {
 	}
 	//判断最近的单位
 	private GameObject find_the_closest_player(Transform point_for_spawn){
-		all_players=Event_clock_with_time.app_xiquma;
+		all_players=Event_clock_with_time.players_list;
 		if(all_players.Length==0){return null;}
 		int closest_index=0;
 		distance_from_me1=Vector3.Distance(point_for_spawn.position,all_players[0].transform.position);
@@ -98,7 +98,7 @@ public class box_creat_control : TNBehaviour {
 
 	void Update () {
 
-		if(Event_clock_with_time.editorShow && Event_clock_with_time.game_time_number%3==0&&TNManager.isHosting)
+		if(Event_clock_with_time._1s_ad && Event_clock_with_time.i_stamp%3==0&&TNManager.isHosting)
 		if(Time.time-my_time>cooldown){
 			my_time=Time.time+0.2f;
 			creat_box();
@@ -108,7 +108,7 @@ public class box_creat_control : TNBehaviour {
 
 	//调用rfc函数
 	[RFC]void tell_box_message(){
-		Player_control.local_player.transform.GetComponent<main_HP_manager>().main_HP_cal.main_HP_deal("补给箱已送达！");
+		Player_control.local_player.transform.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("补给箱已送达！");
 	}
 
 }

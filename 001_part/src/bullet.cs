@@ -37,13 +37,13 @@ public class bullet : TNBehaviour
 
     void Awake(){
 
-        if (!SET_arg.ahp)
+        if (!SET_arg.misson_3_F)
         {
             this.transform.GetComponent<AudioSource>().Play();
         }
 
-        // Targets players when SET_arg.ࡊ is set, otherwise AI enemies.
-        layer_of_player = SET_arg.ࡊ ? "Players" : "Enemy_AI";//choose Enemy or Players
+        // Targets players when SET_arg.VS_mode is set, otherwise AI enemies.
+        layer_of_player = SET_arg.VS_mode ? "Players" : "Enemy_AI";//choose Enemy or Players
         //AddForce
         Vector3_of_rocket_fly_from = transform.position;
         Transform for_rocket_addforce_direction = transform.Find("for_rocket_addforce_direction");
@@ -67,7 +67,7 @@ public class bullet : TNBehaviour
 
         if (collisionInfo.gameObject.layer == LayerMask.NameToLayer("Enemy_Bullet"))
         {
-            if(tno.isMine)Player_control.ࡊ.gameObject.GetComponent<main_HP_manager>().ࣀ.ࡅ( " 厉害！你拦截了一枚炮弹！");
+            if(tno.isMine)Player_control.local_player.gameObject.GetComponent<main_HP_manager>().Screen_Messages.toast_msg( " 厉害！你拦截了一枚炮弹！");
         }
 
         temp_point.transform.position = position_for_explosion_perfb;
@@ -100,9 +100,9 @@ public class bullet : TNBehaviour
         {
             case 1:
                 Instantiate(prefb_of_explosion, position_for_explosion_perfb, quaternion_for_explosion_perfb_rotation);
-                // The blast radius comes from SET_arg.ࢱ[0, 2] and is parsed as a float, so a
+                // The blast radius comes from SET_arg.crazy_lockOn_weapon[0, 2] and is parsed as a float, so a
                 // non-numeric value throws here.
-                hitColliders = Physics.OverlapSphere(position_for_explosion_perfb, float.Parse(SET_arg.ࢱ[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
+                hitColliders = Physics.OverlapSphere(position_for_explosion_perfb, float.Parse(SET_arg.crazy_lockOn_weapon[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
                 array_Add_to_List(hitColliders, list_of_Collider);
                 break;
 
@@ -110,9 +110,9 @@ public class bullet : TNBehaviour
                 Instantiate(prefb_of_explosion, position_for_explosion_perfb, quaternion_for_explosion_perfb_rotation);
                 Invoke("explosion_left", 0.12f);
                 Invoke("explosion_right", 0.12f);
-                hitColliders = Physics.OverlapSphere(position_for_explosion_perfb, float.Parse(SET_arg.ࢱ[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
-                Collider[] hitColliders2 = Physics.OverlapSphere(vector3_for_explosion_clone_left, float.Parse(SET_arg.ࢱ[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
-                Collider[] hitColliders3 = Physics.OverlapSphere(vector3_for_explosion_clone_right, float.Parse(SET_arg.ࢱ[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
+                hitColliders = Physics.OverlapSphere(position_for_explosion_perfb, float.Parse(SET_arg.crazy_lockOn_weapon[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
+                Collider[] hitColliders2 = Physics.OverlapSphere(vector3_for_explosion_clone_left, float.Parse(SET_arg.crazy_lockOn_weapon[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
+                Collider[] hitColliders3 = Physics.OverlapSphere(vector3_for_explosion_clone_right, float.Parse(SET_arg.crazy_lockOn_weapon[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
                 array_Add_to_List(hitColliders, list_of_Collider);
                 array_Add_to_List(hitColliders2, list_of_Collider);
                 array_Add_to_List(hitColliders3, list_of_Collider);
@@ -124,11 +124,11 @@ public class bullet : TNBehaviour
                 Invoke("explosion_right", 0.12f);
                 Invoke("explosion_up", 0.12f);
                 Invoke("explosion_down", 0.12f);
-                hitColliders = Physics.OverlapSphere(position_for_explosion_perfb, float.Parse(SET_arg.ࢱ[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
-                hitColliders2 = Physics.OverlapSphere(vector3_for_explosion_clone_left, float.Parse(SET_arg.ࢱ[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
-                hitColliders3 = Physics.OverlapSphere(vector3_for_explosion_clone_right, float.Parse(SET_arg.ࢱ[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
-                Collider[] hitColliders4 = Physics.OverlapSphere(vector3_for_explosion_clone_up, float.Parse(SET_arg.ࢱ[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
-                Collider[] hitColliders5 = Physics.OverlapSphere(vector3_for_explosion_clone_down, float.Parse(SET_arg.ࢱ[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
+                hitColliders = Physics.OverlapSphere(position_for_explosion_perfb, float.Parse(SET_arg.crazy_lockOn_weapon[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
+                hitColliders2 = Physics.OverlapSphere(vector3_for_explosion_clone_left, float.Parse(SET_arg.crazy_lockOn_weapon[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
+                hitColliders3 = Physics.OverlapSphere(vector3_for_explosion_clone_right, float.Parse(SET_arg.crazy_lockOn_weapon[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
+                Collider[] hitColliders4 = Physics.OverlapSphere(vector3_for_explosion_clone_up, float.Parse(SET_arg.crazy_lockOn_weapon[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
+                Collider[] hitColliders5 = Physics.OverlapSphere(vector3_for_explosion_clone_down, float.Parse(SET_arg.crazy_lockOn_weapon[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
                 array_Add_to_List(hitColliders, list_of_Collider);
                 array_Add_to_List(hitColliders2, list_of_Collider);
                 array_Add_to_List(hitColliders3, list_of_Collider);
@@ -144,13 +144,13 @@ public class bullet : TNBehaviour
                 Invoke("explosion_down", 0.12f);
                 Invoke("explosion_left_left", 0.12f);
                 Invoke("explosion_right_right", 0.12f);
-                hitColliders = Physics.OverlapSphere(position_for_explosion_perfb, float.Parse(SET_arg.ࢱ[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
-                hitColliders2 = Physics.OverlapSphere(vector3_for_explosion_clone_left, float.Parse(SET_arg.ࢱ[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
-                hitColliders3 = Physics.OverlapSphere(vector3_for_explosion_clone_right, float.Parse(SET_arg.ࢱ[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
-                hitColliders4 = Physics.OverlapSphere(vector3_for_explosion_clone_up, float.Parse(SET_arg.ࢱ[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
-                hitColliders5 = Physics.OverlapSphere(vector3_for_explosion_clone_down, float.Parse(SET_arg.ࢱ[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
-                Collider[] hitColliders6 = Physics.OverlapSphere(vector3_for_explosion_clone_left_left, float.Parse(SET_arg.ࢱ[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
-                Collider[] hitColliders7 = Physics.OverlapSphere(vector3_for_explosion_clone_right_right, float.Parse(SET_arg.ࢱ[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
+                hitColliders = Physics.OverlapSphere(position_for_explosion_perfb, float.Parse(SET_arg.crazy_lockOn_weapon[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
+                hitColliders2 = Physics.OverlapSphere(vector3_for_explosion_clone_left, float.Parse(SET_arg.crazy_lockOn_weapon[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
+                hitColliders3 = Physics.OverlapSphere(vector3_for_explosion_clone_right, float.Parse(SET_arg.crazy_lockOn_weapon[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
+                hitColliders4 = Physics.OverlapSphere(vector3_for_explosion_clone_up, float.Parse(SET_arg.crazy_lockOn_weapon[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
+                hitColliders5 = Physics.OverlapSphere(vector3_for_explosion_clone_down, float.Parse(SET_arg.crazy_lockOn_weapon[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
+                Collider[] hitColliders6 = Physics.OverlapSphere(vector3_for_explosion_clone_left_left, float.Parse(SET_arg.crazy_lockOn_weapon[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
+                Collider[] hitColliders7 = Physics.OverlapSphere(vector3_for_explosion_clone_right_right, float.Parse(SET_arg.crazy_lockOn_weapon[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
                 array_Add_to_List(hitColliders, list_of_Collider);
                 array_Add_to_List(hitColliders2, list_of_Collider);
                 array_Add_to_List(hitColliders3, list_of_Collider);
@@ -161,14 +161,14 @@ public class bullet : TNBehaviour
                 break;
             default:
                 Instantiate(prefb_of_explosion, position_for_explosion_perfb, quaternion_for_explosion_perfb_rotation);
-                hitColliders = Physics.OverlapSphere(position_for_explosion_perfb, float.Parse(SET_arg.ࢱ[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
+                hitColliders = Physics.OverlapSphere(position_for_explosion_perfb, float.Parse(SET_arg.crazy_lockOn_weapon[0, 2]), 1 << LayerMask.NameToLayer(layer_of_player));
                 array_Add_to_List(hitColliders, list_of_Collider);
                 break;
         }
         // Damage runs once for the merged list, after the side blasts appear.
         Invoke("Make_hurt_only_once", 0.12f);
 
-        if (!SET_arg.ahp)
+        if (!SET_arg.misson_3_F)
         {
             Instantiate(shoot_explosion_prefb, transform.position, transform.rotation); /*爆炸*/
         }
@@ -227,7 +227,7 @@ public class bullet : TNBehaviour
             }
         }
 
-        int int_bullet_hurt_value = int.Parse(SET_arg.ࢱ[0, 1]);
+        int int_bullet_hurt_value = int.Parse(SET_arg.crazy_lockOn_weapon[0, 1]);
         if (this.type_of_bullet == 2)
         {
             // Type-2 shells deal 1.5× damage, rounded down: 25 becomes 25 + 12 = 37.
@@ -251,14 +251,14 @@ public class bullet : TNBehaviour
             }
             else if (ap)
             {
-                ap.ࢩ(-1 * int_bullet_hurt_value, int_ownerID);
+                ap.HP_change(-1 * int_bullet_hurt_value, int_ownerID);
             }
             else if (main)
             {
                 // Player damage is a fixed 20, applied only on the host.
                 if (TNManager.isHosting)
                 {
-                    main.ࡍ(-20, int_ownerID);
+                    main.HP_change(-20, int_ownerID);
                 }
             }
             else if (this.list_of_Collider[i].gameObject.GetComponent<House_HP>())

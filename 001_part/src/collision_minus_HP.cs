@@ -13,7 +13,7 @@ public class collision_minus_HP : MonoBehaviour
             main_HP_manager mhm;
             if (mhm = collision.gameObject.GetComponent<main_HP_manager>())
             {
-                mhm.minus_HP_team(-20, -1);//自己掉血,-1
+                mhm.HP_change(-20, -1);//自己掉血,-1
             }
             avoid = false;
             Invoke("change_flag", 1.3f);

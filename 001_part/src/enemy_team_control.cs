@@ -28,7 +28,7 @@ public class enemy_team_control : TNBehaviour {
 		return;
 		}
 		// Targeting happens only on clock ticks divisible by 4, on the host.
-		if(Event_clock_with_time.event_clock_position && Event_clock_with_time.playerclock % 4 == 0)
+		if(Event_clock_with_time._1s_ad && Event_clock_with_time.i_stamp % 4 == 0)
 		{
 			target = find_the_closest_player();
 		}
@@ -96,7 +96,7 @@ public class enemy_team_control : TNBehaviour {
 	}
 	
 	GameObject find_the_closest_player(){
-	GameObject[] all_exsiting_players = Event_clock_with_time.allExsitingPlayers;
+	GameObject[] all_exsiting_players = Event_clock_with_time.players_list;
 	if(all_exsiting_players.Length == 0)
 	{
 		return null;

@@ -26,7 +26,7 @@ public class listener : MonoBehaviour
     {
         if (money.Length == 2)    //交易成功    Stone
         {
-            GetComponent<stone_control>().VIP_change(int.Parse(money));   //访问嵌入其中的脚本stone_control
+            GetComponent<stone_control>().give_user_cargo(int.Parse(money));   //访问嵌入其中的脚本stone_control
 
             Invoke("play_confirm_music", 1f);  //支付成功提示
 
@@ -111,7 +111,7 @@ public class listener : MonoBehaviour
             {
                 if (orderid.Split('|')[1].Length == 2)
                 {
-                    GetComponent<stone_control>().VIP_change(int.Parse(orderid.Split('|')[1]));
+                    GetComponent<stone_control>().give_user_cargo(int.Parse(orderid.Split('|')[1]));
                     Invoke("play_confirm_music", 1f);
                 }
             }

@@ -57,7 +57,7 @@ public class main_HP_manager : TNBehaviour
 			refresh_player_life();
 			refresh_player_HP();
 			Invoke("load_HP_PaoDan_data_from_last_stage",0.8f);
-			GameObject.Find("/UI Root/Panel_normal_control/Panel_blood/Progress Bar Blood/Label_blood_Num").GetComponent<pregress_bar_babel_control>().set_value();
+			GameObject.Find("/UI Root/Panel_normal_control/Panel_blood/Progress Bar Blood/Label_blood_Num").GetComponent<pregress_bar_babel_control>().YY_progress_bar_label_control();
 			try
 			{
 				state_wait = GameObject.Find("/UI_NGUI_Manger").GetComponent<UI_player_control>().state_show_time;
@@ -131,18 +131,18 @@ public class main_HP_manager : TNBehaviour
 				//减血震动
 				if(Plus_num<0)
 				{
-					if(SET_arg.vibrate)
+					if(SET_arg.misson_1_F)
 					{
 						Handheld.Vibrate();
 					}
 				}
 				else if(Plus_num>0)
 				{
-					if(!SET_arg.sound_muted)
+					if(!SET_arg.misson_3_F)
 					{
 						transform.FindChild("for_music").FindChild("reload").GetComponent<AudioSource>().Play();
 					}
-					Screen_Messages.Create_message("血量增加"+Plus_num);
+					Screen_Messages.toast_msg("血量增加"+Plus_num);
 				}
 				
 				refresh_player_HP();
@@ -150,7 +150,7 @@ public class main_HP_manager : TNBehaviour
 			//死亡处理
 			else if(HP <= 0 && !SET_arg.VS_mode)//如果是其他玩家，提示死亡
 			{
-				Screen_Messages.Create_message("[b]<"+TNManager.GetPlayer(tno.ownerID).name+">[/b]  已死亡!");
+				Screen_Messages.toast_msg("[b]<"+TNManager.GetPlayer(tno.ownerID).name+">[/b]  已死亡!");
 			}
 			// Death runs on every copy, so effects and revives happen everywhere from the one
 			// message.
@@ -163,18 +163,18 @@ public class main_HP_manager : TNBehaviour
 					Invoke("player_revive",4.0f);
 					if(tno.isMine)
 					{
-						Screen_Messages.Create_message("你被  [b]<"+TNManager.GetPlayer(killForm).name+">[/b]  杀死了！稍后复活");
+						Screen_Messages.toast_msg("你被  [b]<"+TNManager.GetPlayer(killForm).name+">[/b]  杀死了！稍后复活");
 						clear_memory();
 					}
 					else
 					{
-						Screen_Messages.Create_message("[b]<"+TNManager.GetPlayer(killForm).name+">[/b]  杀死了  [b]<"+TNManager.GetPlayer(tno.ownerID).name+">[/b]!");	
+						Screen_Messages.toast_msg("[b]<"+TNManager.GetPlayer(killForm).name+">[/b]  杀死了  [b]<"+TNManager.GetPlayer(tno.ownerID).name+">[/b]!");	
 					}
 					if(VS_manger_t != null)
 					{
-						VS_manger_t.Add(killForm,true);
-						VS_manger_t.Add(tno.ownerID,false);
-						VS_manger_t.show_score();
+						VS_manger_t.add_score(killForm,true);
+						VS_manger_t.add_score(tno.ownerID,false);
+						VS_manger_t.update_my_score_labels();
 					}
 				}
 				else if(life>=2)
@@ -183,7 +183,7 @@ public class main_HP_manager : TNBehaviour
 					Invoke("player_revive",3.0f);
 					if(tno.isMine)
 					{
-						Screen_Messages.Create_message("您已死亡,稍后复活");
+						Screen_Messages.toast_msg("您已死亡,稍后复活");
 					}
 				}
 				else if(life<=1)
@@ -193,12 +193,12 @@ public class main_HP_manager : TNBehaviour
 					if(tno.isMine)
 					{
 						refresh_player_life();
-						Screen_Messages.Create_message("游戏结束，请再接再厉！");
+						Screen_Messages.toast_msg("游戏结束，请再接再厉！");
 						Invoke("I_died_see_others",3.0f);
 					}
 					else
 					{
-						Screen_Messages.Create_message("[b]<"+TNManager.GetPlayer(tno.ownerID).name+">[/b]  已战死沙场！");
+						Screen_Messages.toast_msg("[b]<"+TNManager.GetPlayer(tno.ownerID).name+">[/b]  已战死沙场！");
 					}
 					dead_died_updated = true;
 					player_dead_show();
@@ -239,7 +239,7 @@ public class main_HP_manager : TNBehaviour
 	private void player_dead_show()
 	{
 		Instantiate(Boom,transform.position,transform.rotation);
-		if(SET_arg.sound_muted == false)
+		if(SET_arg.misson_3_F == false)
 		{
 			Instantiate(Audio_boom,transform.position,transform.rotation);
 		}
@@ -286,7 +286,7 @@ public class main_HP_manager : TNBehaviour
 	{
 		transform.FindChild("Main_Obj").gameObject.SetActive(true);
 		tank_single.SetActive(true);
-		transform.GetComponent<pao_dan_shoot>().Bullet_type = 1;
+		transform.GetComponent<pao_dan_shoot>().aim_type = 1;
 		// VS mode revives at full HP without spending a life.
 		HP = HP_max;
 		if(!SET_arg.VS_mode)
@@ -333,7 +333,7 @@ public class main_HP_manager : TNBehaviour
 			GameObject.Find("/UI Root/Panel_normal_control/Button_config").SetActive(false);
 			}
 			// The camera follows the first tank tagged Player that is found.
-			GameObject.Find("/Audio_Listener").GetComponent<Listener_follow_player>().follow_target = helpfuls[0];//取一个玩家给AudioListener跟随
+			GameObject.Find("/Audio_Listener").GetComponent<Listener_follow_player>().gameObjcet_to_follow = helpfuls[0];//取一个玩家给AudioListener跟随
 			GameObject.Find("/UI Root/Panel_dead_show").GetComponent<UIPanel>().alpha = 1.0f;
 			Player_control temp_pc = transform.GetComponent<Player_control>();
 			temp_pc.camera_SmoothFollow.targetpos = temp_pc.AudioListener.transform;
@@ -353,7 +353,7 @@ public class main_HP_manager : TNBehaviour
 	{
 		SET_arg.passed_stage_HP = HP;
 		SET_arg.passed_stage_life = life;
-		SET_arg.passed_stage_bullet_type = transform.GetComponent<pao_dan_shoot>().Bullet_type;
+		SET_arg.passed_stage_bullet_type = transform.GetComponent<pao_dan_shoot>().aim_type;
 	}
 	private void load_HP_PaoDan_data_from_last_stage()
 	{
@@ -375,7 +375,7 @@ public class main_HP_manager : TNBehaviour
 				life = 2;
 			}
 			Invoke("invoid_tell_HP_add",state_wait+0.5f);
-			transform.GetComponent<pao_dan_shoot>().Bullet_type = SET_arg.passed_stage_bullet_type;
+			transform.GetComponent<pao_dan_shoot>().aim_type = SET_arg.passed_stage_bullet_type;
 			tno.Send("tell_others_my_HP_PaoDan_data",TNet.Target.OthersSaved,new object[]{HP,life,SET_arg.passed_stage_bullet_type});
 			refresh_player_HP();
 			refresh_player_life();
@@ -390,7 +390,7 @@ public class main_HP_manager : TNBehaviour
 	{
 		HP = HP_t;
 		life = life_t;
-		transform.GetComponent<pao_dan_shoot>().Bullet_type = Bullet_type_t;
+		transform.GetComponent<pao_dan_shoot>().aim_type = Bullet_type_t;
 	}
 	
 	public void clean_Passed_stage_HP_PaoDan_data()
@@ -402,15 +402,15 @@ public class main_HP_manager : TNBehaviour
 	
 	private void invoid_tell_HP_add()
 	{
-		Screen_Messages.Create_message("<过关奖励>：你的血量或人数略有增加！");
+		Screen_Messages.toast_msg("<过关奖励>：你的血量或人数略有增加！");
 	}
 	
 	//////////////////////////////////////瞄准相关
 	private void invoke_tell_buy_zhunxin()
 	{
-		Screen_Messages.Create_message("你的<准星瞄准器>已损坏");
-		Screen_Messages.Create_message("<准星瞄准器>会在屏幕上显示炮弹发射方向！");
-		Screen_Messages.Create_message("请进入游戏商城兑换新的瞄准器(免费)");
+		Screen_Messages.toast_msg("你的<准星瞄准器>已损坏");
+		Screen_Messages.toast_msg("<准星瞄准器>会在屏幕上显示炮弹发射方向！");
+		Screen_Messages.toast_msg("请进入游戏商城兑换新的瞄准器(免费)");
 		Invoke("show_what_is_zhunxin",8.0f);
 	}
 	
@@ -456,10 +456,10 @@ public class main_HP_manager : TNBehaviour
 	
 	public void tell_how_to_play()
 	{
-		Screen_Messages.Create_message("滑动摇杆使坦克移动！");
-		Screen_Messages.Create_message("可以一边向前，一边转弯，注意摇杆左右力度");
-		Screen_Messages.Create_message("左右力度越大，  转弯越快！");
-		Screen_Messages.Create_message("摇杆的黑色十字线，帮我们准确定位摇杆中心");
-		Screen_Messages.Create_message("在准星对准敌人的瞬间，按发射按钮进行攻击");
+		Screen_Messages.toast_msg("滑动摇杆使坦克移动！");
+		Screen_Messages.toast_msg("可以一边向前，一边转弯，注意摇杆左右力度");
+		Screen_Messages.toast_msg("左右力度越大，  转弯越快！");
+		Screen_Messages.toast_msg("摇杆的黑色十字线，帮我们准确定位摇杆中心");
+		Screen_Messages.toast_msg("在准星对准敌人的瞬间，按发射按钮进行攻击");
 	}
 }

@@ -56,7 +56,7 @@ public class my_NET_start_service : MonoBehaviour
                     }
                     else
                     {
-                        game_mode = SET_arg.select_mode;
+                        game_mode = SET_arg.type_string;
                     }
 
                     if (game_mode == "1")
@@ -65,7 +65,7 @@ public class my_NET_start_service : MonoBehaviour
 
                         if (TNServerInstance.isActive)
                         {
-                            if (SET_arg.is_start_4)
+                            if (SET_arg.use_garage_rugged_4_F)
                             {
                                 Invoke("set_max_player4", 1.1f);
                             }
@@ -81,7 +81,7 @@ public class my_NET_start_service : MonoBehaviour
 
                         if (TNServerInstance.isActive)
                         {
-                            if (SET_arg.is_start_4)
+                            if (SET_arg.use_garage_rugged_4_F)
                             {
                                 Invoke("set_max_player6", 1.1f);
                             }
@@ -117,7 +117,7 @@ public class my_NET_start_service : MonoBehaviour
 
     void OnNetworkDisconnect()
     {
-        if (SET_arg.Sound_effect == false)
+        if (SET_arg.is_press_quit_button == false)
         {
             Application.LoadLevel("Menu1_START");
         }
@@ -126,7 +126,7 @@ public class my_NET_start_service : MonoBehaviour
         {
             AudioSource music_source = GameObject.Find("/NET_Manager/Music_Manger").GetComponent<AudioSource>();
             music_source.clip = Music_xuanguan;
-            if (SET_arg.BGM == false)
+            if (SET_arg.misson_2_F == false)
             {
                 music_source.Play();
             }
@@ -155,11 +155,11 @@ public class my_NET_start_service : MonoBehaviour
             {
                 TNObject cam = GameObject.Find("/Main Camera").GetComponent<TNObject>();
 
-                for (int i = 0; i < SET_arg.all_level_name_chinese.Length; i++)
+                for (int i = 0; i < SET_arg.map_show_misson_single.Length; i++)
                 {
-                    if (SET_arg.all_level_name_chinese[i] == SET_arg.host_select_level)
+                    if (SET_arg.map_show_misson_single[i] == SET_arg.host_select_level)
                     {
-                        cam.Send("host_changed_level", Target.Others, SET_arg.all_level_name[i]);
+                        cam.Send("host_changed_level", Target.Others, SET_arg.map_show_misson_single[i]);
                     }
                 }
             }
@@ -172,9 +172,9 @@ public class my_NET_start_service : MonoBehaviour
     {
         try
         {
-            if (Player_control.hero_control != null && Player_control.hero_control.transform.GetComponent<main_HP_manager>() && p != null)
+            if (Player_control.local_player != null && Player_control.local_player.transform.GetComponent<main_HP_manager>() && p != null)
             {
-                Player_control.hero_control.transform.GetComponent<main_HP_manager>().this_room_manager.chat_and_receive_message(p.name + "  退出了游戏");
+                Player_control.local_player.transform.GetComponent<main_HP_manager>().Screen_Messages.toast_msg(p.name + "  退出了游戏");
             }
         }
         catch
@@ -210,7 +210,7 @@ public class my_NET_start_service : MonoBehaviour
     {
         try
         {
-            GameObject.Find("/Main Camera").GetComponent<Menu1_START_button>().Button_net_wrong.SetActive(true);
+            GameObject.Find("/Main Camera").GetComponent<Menu1_START_button>().Warning_panel.SetActive(true);
         }
         catch
         {

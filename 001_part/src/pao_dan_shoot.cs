@@ -102,7 +102,7 @@ public class pao_dan_shoot : TNBehaviour
 
             // Shell cooldown in seconds; the grenade cooldown is shorter in luo_di_game mode.
             cd_back_time = 1.3f;
-            if(SET_arg.luo_di_game){
+            if(SET_arg.is_use_rediclous_grenade){
                 cd_back_time_shoulei = 2.8f;
             }else{
                 cd_back_time_shoulei = 3.0f;
@@ -254,7 +254,7 @@ public class pao_dan_shoot : TNBehaviour
             mine_for_pipei_check2 = UnityEngine.GameObject.FindGameObjectsWithTag("Mine");
             mine_list_no_check = new TNet.List<GameObject>();
 
-            if (SET_arg.no_sound_effect == false)
+            if (SET_arg.misson_3_F == false)
             {
                 if (mine_for_pipei_check2.Length != 0)
                 {
@@ -278,7 +278,7 @@ public class pao_dan_shoot : TNBehaviour
                 // first, since the first blast may already have destroyed it.
                 if (mine_list_no_check.Count == 2)
                 {
-                    mine_list_no_check[0].GetComponent<vs_mine_control>().mine_run_explosion();
+                    mine_list_no_check[0].GetComponent<vs_mine_control>().explosion_right_now();
 
                     if (mine_list_no_check[1] != null && mine_list_no_check[1].GetComponent<vs_mine_control>() != false)
                     {
@@ -290,7 +290,7 @@ public class pao_dan_shoot : TNBehaviour
                 {
                     for (int i = 0; i < mine_list_no_check.Count; i++)
                     {
-                        mine_list_no_check[i].GetComponent<vs_mine_control>().mine_run_explosion();
+                        mine_list_no_check[i].GetComponent<vs_mine_control>().explosion_right_now();
                     }
                 }
             }
@@ -304,7 +304,7 @@ public class pao_dan_shoot : TNBehaviour
     {
         if (last_mine_of_me != null)
         {
-            last_mine_of_me.mine_run_explosion();
+            last_mine_of_me.explosion_right_now();
         }
     }
 
@@ -328,7 +328,7 @@ public class pao_dan_shoot : TNBehaviour
 
             if (mine_list.Count == 2)
             {
-                if (mine_list[0].GetComponent<vs_mine_control>().first_fire_count > mine_list[1].GetComponent<vs_mine_control>().first_fire_count)
+                if (mine_list[0].GetComponent<vs_mine_control>().place_time > mine_list[1].GetComponent<vs_mine_control>().place_time)
                 {
                     TNManager.Destroy(mine_list[1]);
                 }
@@ -383,7 +383,7 @@ public class pao_dan_shoot : TNBehaviour
             }
         }
 
-        if (SET_arg.luo_di_game == false)
+        if (SET_arg.is_use_rediclous_grenade == false)
         {
             if (UnityEngine.Time.time - shoulei_can_back_time >= need_cd_time_shoulei)
             {
@@ -438,7 +438,7 @@ public class pao_dan_shoot : TNBehaviour
         }
 
 
-        if (SET_arg.game_mode_zhengquan == true && SET_arg.my_tank_no_vs_mine_ability ==true)
+        if (SET_arg.VS_mode == true && SET_arg.is_use_mine ==true)
         {
             if ((UnityEngine.Time.time - put_mine_can_back_time) >= 23.0f)
             {
@@ -543,12 +543,12 @@ public class pao_dan_shoot : TNBehaviour
                         if (first_fire_skill_straigt)//第一次升级
                         {
                             first_fire_skill_straigt  = false;
-                            gameObject.GetComponent<main_HP_manager>().write_st.insert_3_line_on_screen("炮弹已升级(1/4) 升到2级，威力才会增加！");
+                            gameObject.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("炮弹已升级(1/4) 升到2级，威力才会增加！");
                         }
                         else
                         {
                             aim_type = all_level[i + 1];
-                            gameObject.GetComponent<main_HP_manager>().write_st.insert_3_line_on_screen("炮弹已升级(2/4) 威力增强！");
+                            gameObject.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("炮弹已升级(2/4) 威力增强！");
                         }
                       
                     }
@@ -557,11 +557,11 @@ public class pao_dan_shoot : TNBehaviour
                         aim_type = all_level[i + 1];
                         if (aim_type == all_level[3])
                         {
-                            gameObject.GetComponent<main_HP_manager>().write_st.insert_3_line_on_screen("炮弹已升至顶级(4/4) 手雷有一定概率3连发！");
+                            gameObject.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("炮弹已升至顶级(4/4) 手雷有一定概率3连发！");
                         }
                         else if (aim_type == all_level[2])
                         {
-                            gameObject.GetComponent<main_HP_manager>().write_st.insert_3_line_on_screen("炮弹已升级(3/4) 威力增强！手雷2连发！");
+                            gameObject.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("炮弹已升级(3/4) 威力增强！手雷2连发！");
                         }
                     }
 
@@ -574,15 +574,15 @@ public class pao_dan_shoot : TNBehaviour
             // At the top level the message depends on whether other players are connected.
             if (TNManager.players.Count != 0)
             {
-                gameObject.GetComponent<main_HP_manager>().write_st.insert_3_line_on_screen("队友向你竖起了中指");
+                gameObject.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("队友向你竖起了中指");
             }
             else
             {
-                gameObject.GetComponent<main_HP_manager>().write_st.insert_3_line_on_screen("炮弹已到达顶级（多吃无效）");
+                gameObject.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("炮弹已到达顶级（多吃无效）");
             }
         }
 
-        if (SET_arg.no_sound_effect == false)
+        if (SET_arg.misson_3_F == false)
         {
             source_reload.Play();
         }
@@ -590,7 +590,7 @@ public class pao_dan_shoot : TNBehaviour
 
     private void show_fire_buttons()
     {
-        if (SET_arg.luo_di_game == true)
+        if (SET_arg.is_use_rediclous_grenade == true)
         {
             button_shoulei.isVisible = true;
             button_shoulei_near.isVisible = true;
@@ -619,7 +619,7 @@ public class pao_dan_shoot : TNBehaviour
         
 
 
-        if (SET_arg.game_mode_zhengquan == true && SET_arg.my_tank_no_vs_mine_ability == true )
+        if (SET_arg.VS_mode == true && SET_arg.is_use_mine == true )
         {
             button_put_mine.isVisible = true;
             button_mine_control.isVisible = true;
@@ -630,14 +630,14 @@ public class pao_dan_shoot : TNBehaviour
             }
         }
 
-        if (SET_arg.game_mode_zhengquan == true && SET_arg.my_tank_no_vs_mine_ability == true)
+        if (SET_arg.VS_mode == true && SET_arg.is_use_mine == true)
         {
-            transform.GetComponent<main_HP_manager>().write_st.insert_3_line_on_screen("游戏开始！每人最多拥有2颗 <遥控地雷>");
+            transform.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("游戏开始！每人最多拥有2颗 <遥控地雷>");
 
-            if (SET_arg.BUY_vs_mine == false)
+            if (SET_arg.use_garage_rugged_1_F == false)
             {
-                transform.GetComponent<main_HP_manager>().write_st.insert_3_line_on_screen("您未购买<遥控地雷>，可先体验2分钟");
-                transform.GetComponent<main_HP_manager>().write_st.insert_3_line_on_screen("2分钟后，<遥控地雷>将失效");
+                transform.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("您未购买<遥控地雷>，可先体验2分钟");
+                transform.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("2分钟后，<遥控地雷>将失效");
 
                 // The trial runs 130 s from when the buttons appear: two minutes plus ten seconds.
                 Invoke("Donot_show_vs_mine_button", 130.0f); //2min 10 s
@@ -646,9 +646,9 @@ public class pao_dan_shoot : TNBehaviour
     }
     private void Donot_show_vs_mine_button()
     {
-        transform.GetComponent<main_HP_manager>().write_st.insert_3_line_on_screen("体验时间到，<遥控地雷>已失效");
-        transform.GetComponent<main_HP_manager>().write_st.insert_3_line_on_screen("商城中购买<VIP卡>，即可拥有<遥控地雷>");
-        transform.GetComponent<main_HP_manager>().write_st.insert_3_line_on_screen("购买后自动解除限制，畅玩到底！");
+        transform.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("体验时间到，<遥控地雷>已失效");
+        transform.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("商城中购买<VIP卡>，即可拥有<遥控地雷>");
+        transform.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("购买后自动解除限制，畅玩到底！");
 
         button_put_mine.isVisible = false;
         button_mine_control.isVisible = false;
@@ -660,7 +660,7 @@ public class pao_dan_shoot : TNBehaviour
 
     private void update_check_collision_way()
     {
-        if (SET_arg.game_mode_zhengquan == true)
+        if (SET_arg.VS_mode == true)
         {
             // Continuous collision only in zhengquan mode, so fast motion does not pass through
             // colliders.

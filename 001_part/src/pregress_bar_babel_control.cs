@@ -16,10 +16,10 @@ public class pregress_bar_babel_control : MonoBehaviour {
 	{
 
 		// Does nothing while no player object exists, so the label keeps its last text.
-		if(Player_control.player_obe)
+		if(Player_control.local_player)
 		{
-			int health_int = Player_control.player_obe.transform.GetComponent<main_HP_manager>().HP_play;
-			int max_health_int = Player_control.player_obe.transform.GetComponent<main_HP_manager>().max_HP_play;
+			int health_int = Player_control.local_player.transform.GetComponent<main_HP_manager>().HP;
+			int max_health_int = Player_control.local_player.transform.GetComponent<main_HP_manager>().HP_max;
 			
 			// Shows current over max health, for example 35 and 100 give "35/100".
 			lable_babel_label.text = health_int + "/" + max_health_int;

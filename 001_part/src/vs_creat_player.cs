@@ -21,7 +21,7 @@ public class vs_creat_player : MonoBehaviour {
 
 		int[] player_ids=new int[my_position_player.Count];
 		my_position_player.CopyTo(player_ids);
-		BubbleSorter.Run(player_ids);
+		BubbleSorter.Sort(player_ids);
 		for(int index=0;index<player_ids.Length;index++){
 			if(player_ids[index]==TNManager.player.id){
 				transform.position=spawn_points[index].transform.position;

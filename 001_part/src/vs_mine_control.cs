@@ -28,7 +28,7 @@ public class vs_mine_control : TNBehaviour
 
 	private void Start()
 	{
-		player_object = Player_control.ࡊ.gameObject;
+		player_object = Player_control.local_player.gameObject;
 		arrow_flicker = direction_indicator.transform.FindChild("arrow1").GetComponent<always_flicker_this>();
 		place_time = Mathf.FloorToInt(Time.time);
 		// Other clients hide the mine model after 1 second and never see the arrow.
@@ -46,7 +46,7 @@ public class vs_mine_control : TNBehaviour
 	private void Update()
 	{
 		// Only the owner updates the arrow, and only on even clock ticks.
-		if (!tno.isMine || !Event_clock_with_time.aay || Event_clock_with_time.ࢬ % 2 != 0 || player_object == null)
+		if (!tno.isMine || !Event_clock_with_time._1s_ad || Event_clock_with_time.i_stamp % 2 != 0 || player_object == null)
 		{
 			return;
 		}
@@ -98,7 +98,7 @@ public class vs_mine_control : TNBehaviour
 	private void apply_explosion_damage()
 	{
 		Object.Instantiate(explosion_prefab,base.transform.position,base.transform.rotation);
-		if (!SET_arg.ahp)
+		if (!SET_arg.misson_3_F)
 		{
 			Object.Instantiate(explosion_effect_prefab,base.transform.position,base.transform.rotation);
 		}
@@ -129,19 +129,19 @@ public class vs_mine_control : TNBehaviour
 				component2 = array[i].gameObject.GetComponent<TNObject>();
 				if (component2.ownerID != num)
 				{
-					component.ࡍ(-1 * mine_damage, num);
+					component.HP_change(-1 * mine_damage, num);
 				}
 			}
 			// Any hit player other than the owner counts, so the hit message shows only on the
 			// owner's client.
-			if (tno.isMine && array[i].gameObject != Player_control.ࡊ.gameObject)
+			if (tno.isMine && array[i].gameObject != Player_control.local_player.gameObject)
 			{
 				flag = true;
 			}
 		}
 		if (flag)
 		{
-			Player_control.ࡊ.transform.GetComponent<main_HP_manager>().ࣀ.ࡅ("[b]地雷命中！[/b]");
+			Player_control.local_player.transform.GetComponent<main_HP_manager>().Screen_Messages.toast_msg("[b]地雷命中！[/b]");
 		}
 		mine_model.SetActive(false);
 		direction_indicator.SetActive(false);

@@ -39,23 +39,23 @@ public class vs_mode_control : TNBehaviour
 		// The table is built 13 seconds after Start, so add_score calls before then are ignored
 		// because score_table is still null.
 		Invoke("set_empty_ranking_list", 13f);
-		remaining_time_label.GetComponent<UILabel>().text = "剩余： " + SET_arg.aie + "分钟";
+		remaining_time_label.GetComponent<UILabel>().text = "剩余： " + SET_arg.game_time_in_minute + "分钟";
 	}
 
 	private void Update()
 	{
-		if (is_playing && Event_clock_with_time.aay)
+		if (is_playing && Event_clock_with_time._1s_ad)
 		{
 			// Only the host checks for time-out, so only one broadcast of the final list is sent.
-			if (TNManager.isHosting && Event_clock_with_time.ࢬ % 3 == 0)
+			if (TNManager.isHosting && Event_clock_with_time.i_stamp % 3 == 0)
 			{
 				check_time_out();
 			}
-			if (Event_clock_with_time.ࢬ % 10 == 0)
+			if (Event_clock_with_time.i_stamp % 10 == 0)
 			{
 				// Whole minutes left, floored. Example: 5 minutes set and 130 s elapsed gives 5 -
 				// 2 = 3.
-				string text = (SET_arg.aie - Mathf.FloorToInt((Time.time - start_time) / 60f)).ToString();
+				string text = (SET_arg.game_time_in_minute - Mathf.FloorToInt((Time.time - start_time) / 60f)).ToString();
 				remaining_time_label.GetComponent<UILabel>().text = "剩余： " + text + "分钟";
 			}
 		}
@@ -152,8 +152,8 @@ public class vs_mode_control : TNBehaviour
 		}
 		// Sorted copies of the kill and death columns. Only their largest values, at the end, are
 		// compared below.
-		BubbleSorter.agb(array4);
-		BubbleSorter.agb(array5);
+		BubbleSorter.Sort(array4);
+		BubbleSorter.Sort(array5);
 		bool flag = false;
 		string text2 = string.Empty;
 		int num = -1;
@@ -269,8 +269,8 @@ public class vs_mode_control : TNBehaviour
 
 	private void check_time_out()
 	{
-		// The time limit SET_arg.aie is in minutes.
-		if (Time.time - start_time > (float)SET_arg.aie * 60f)
+		// The time limit SET_arg.game_time_in_minute is in minutes.
+		if (Time.time - start_time > (float)SET_arg.game_time_in_minute * 60f)
 		{
 			send_total_list();
 		}

@@ -37,9 +37,9 @@ public class waitting_join_hall : TNBehaviour {
 		dropList = GameObject.Find ("/UI Root/Panel/Level_Popup List");
 
 		// Only levels with index below mouth_num are offered; mouth_num=3 lists the first three.
-		for (int i = 0; i < SET_arg.level_map.Length; i++) {
-			if(i+1<=SET_arg.mouth_num)
-				dropList.GetComponent<UIPopupList>().items.Add(SET_arg.level_map[i]);
+		for (int i = 0; i < SET_arg.map_show_misson_single.Length; i++) {
+			if(i+1<=SET_arg.misson_6_F)
+				dropList.GetComponent<UIPopupList>().items.Add(SET_arg.map_show_misson_single[i]);
 		}
 
 		//
@@ -55,7 +55,7 @@ public class waitting_join_hall : TNBehaviour {
 				//
 			GameObject.Find ("/UI Root/Panel/message2").GetComponent<UILabel>().text="如果好友看不到你建立的游戏，可以告诉好友你的IP地址（右上角）。好友可以手动加入。";
 			//
-			tno.Send ("net_vip_card", TNet.Target.AllSaved, new object[]{SET_arg.too});
+			tno.Send ("net_vip_card", TNet.Target.AllSaved, new object[]{SET_arg.use_garage_rugged_4_F});
 
 		}else{
 			//
@@ -66,7 +66,7 @@ public class waitting_join_hall : TNBehaviour {
 	}
 	void Update() {
 		// Redraws the player list every second tick of the 40 ms clock.
-		if (Event_clock_with_time.int_40ms && Event_clock_with_time.Int2 % 2 == 0) {
+		if (Event_clock_with_time._1s_ad && Event_clock_with_time.i_stamp % 2 == 0) {
 			//print something ...
 			DrawPlayersList ();
 		}
@@ -129,7 +129,7 @@ public class waitting_join_hall : TNBehaviour {
 		//
 		TNServerInstance.MakePrivate ();
 		//
-		TNManager.LoadLevel (SET_arg.level_name [yyy]);
+		TNManager.LoadLevel (SET_arg.map_misson_single [yyy]);
 	}
 	//
 	int yyy=-1;
@@ -142,13 +142,13 @@ public class waitting_join_hall : TNBehaviour {
 		//
 		string value = UIPopupList.current.value;
 		//
-		for(int i=0;i<SET_arg.level_map.Length;i++){
+		for(int i=0;i<SET_arg.map_show_misson_single.Length;i++){
 			//
-			if(value==SET_arg.level_map[i]){
-				SET_arg.level_name_select=SET_arg.level_name[i];
+			if(value==SET_arg.map_show_misson_single[i]){
+				SET_arg.host_select_level=SET_arg.map_show_misson_single[i];
 				yyy=i;
 				//
-				tno.Send("host_changed_level",TNet.Target.OthersSaved,new object[]{SET_arg.level_map[i]});
+				tno.Send("host_changed_level",TNet.Target.OthersSaved,new object[]{SET_arg.map_show_misson_single[i]});
 
 			}
 		}

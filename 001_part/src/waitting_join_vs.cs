@@ -62,9 +62,9 @@ public class waitting_join_vs : TNBehaviour
 
 
         join_level_popup_list = GameObject.Find("/UI Root/Panel/Level_Popup List");    //每个房间的实际地图关卡不一样，地图列表初始化。
-        for (int i = 0; i < SET_arg.all_VS_level_name_chinese.Length; i++)
+        for (int i = 0; i < SET_arg.map_show_vs.Length; i++)
         {
-            join_level_popup_list.GetComponent<UIPopupList>().items.Add(SET_arg.all_VS_level_name_chinese[i]);
+            join_level_popup_list.GetComponent<UIPopupList>().items.Add(SET_arg.map_show_vs[i]);
         }
 
 
@@ -89,7 +89,7 @@ public class waitting_join_vs : TNBehaviour
 
             GameObject.Find("/UI Root/Panel/message_ip").GetComponent<UILabel>().text = "您是主机，IP地址： " + TNet.Tools.localAddress.ToString();
 
-            tno.Send("net_vip_card", Target.AllSaved, SET_arg.is_start_4);
+            tno.Send("net_vip_card", Target.AllSaved, SET_arg.use_garage_rugged_4_F);
         }
         else
         {
@@ -103,8 +103,8 @@ public class waitting_join_vs : TNBehaviour
 
     void Update()
     {
-        if (Event_clock_with_time.is_24_hour
-            && (Event_clock_with_time.minute % 2 == 0)
+        if (Event_clock_with_time._1s_ad
+            && (Event_clock_with_time.i_stamp % 2 == 0)
             )
         {
             DrawPlayersList();
@@ -191,7 +191,7 @@ public class waitting_join_vs : TNBehaviour
         TNServerInstance.MakePrivate();  //服务器禁止TNM.LEAVER频道
 
 
-        TNManager.LoadLevel(SET_arg.all_VS_level_name[start_level]);
+        TNManager.LoadLevel(SET_arg.map_vs[start_level]);
     }
 
 
@@ -206,12 +206,12 @@ public class waitting_join_vs : TNBehaviour
 
         string change_value = level_popup_list_transform.GetComponent<UIPopupList>().value;
 
-        for (int i = 0; i < SET_arg.all_VS_level_name_chinese.Length; i++)
+        for (int i = 0; i < SET_arg.map_show_vs.Length; i++)
         {
-            if (change_value == SET_arg.all_VS_level_name_chinese[i])
+            if (change_value == SET_arg.map_show_vs[i])
             {
                 start_level = i;
-                tno.Send("host_changed_level", Target.OthersSaved, SET_arg.all_VS_level_name_chinese[i]);
+                tno.Send("host_changed_level", Target.OthersSaved, SET_arg.map_show_vs[i]);
             }
         }
 
@@ -277,7 +277,7 @@ public class waitting_join_vs : TNBehaviour
     [RFC]
     void everyone_enter_loadding()
     {
-        SET_arg.is_linked_to_start = true;
+        SET_arg.VS_mode = true;
         end_button_panel.alpha = 1;
 
     }

@@ -7,16 +7,16 @@ public class textura_3 : MonoBehaviour{
     public Texture texture3;
 	// Update is called once per frame
 	public virtual void UpdateTexture(){
-        if (Variable.ee == 1)
+        if (Variable.textura3 == 1)
         {
             renderer.material .mainTexture = texture1;
         }
-        else if (Variable.ee == 2)
+        else if (Variable.textura3 == 2)
         {
             renderer.material.mainTexture = texture2;
         }
 
-        else if (Variable.ee == 3)
+        else if (Variable.textura3 == 3)
         {
             renderer.material.mainTexture = texture3;
 
@@ -26,7 +26,7 @@ public class textura_3 : MonoBehaviour{
     {
     }
     /// <summary>
-    /// Rechecked every frame, so a change to Variable.ee appears on the next frame.
+    /// Rechecked every frame, so a change to Variable.textura3 appears on the next frame.
     /// </summary>
     public virtual void Update() => UpdateTexture();
 }

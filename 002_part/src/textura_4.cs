@@ -10,16 +10,16 @@ public class textura_4 : MonoBehaviour
     // Update is called once per frame
     public virtual void UpdateTexture()
     {
-        if (Variable.ࡴ == 1)
+        if (Variable.textura4 == 1)
         {
             renderer.material.mainTexture = texture1;
         }
-        else if (Variable.ࡴ == 2)
+        else if (Variable.textura4 == 2)
         {
             renderer.material.mainTexture = texture2;
         }
 
-        else if (Variable.ࡴ == 3)
+        else if (Variable.textura4 == 3)
         {
             renderer.material.mainTexture = texture3;
 
@@ -29,7 +29,7 @@ public class textura_4 : MonoBehaviour
     {
     }
     /// <summary>
-    /// Rechecked every frame, so a change to Variable.ࡴ appears on the next frame.
+    /// Rechecked every frame, so a change to Variable.textura4 appears on the next frame.
     /// </summary>
     public virtual void Update() => UpdateTexture();
 }

@@ -10,16 +10,16 @@ public class textura_5 : MonoBehaviour
     // Update is called once per frame
     public virtual void UpdateTexture()
     {
-        if (Variable.ࢀ == 1)
+        if (Variable.bazooca == 1)
         {
             renderer.material.mainTexture = texture1;
         }
-        else if (Variable.ࢀ == 2)
+        else if (Variable.bazooca == 2)
         {
             renderer.material.mainTexture = texture2;
         }
 
-        else if (Variable.ࢀ == 3)
+        else if (Variable.bazooca == 3)
         {
             renderer.material.mainTexture = texture3;
 
@@ -29,7 +29,7 @@ public class textura_5 : MonoBehaviour
     {
     }
     /// <summary>
-    /// Rechecked every frame, so a change to Variable.ࢀ appears on the next frame.
+    /// Rechecked every frame, so a change to Variable.bazooca appears on the next frame.
     /// </summary>
     public virtual void Update() => UpdateTexture();
 }

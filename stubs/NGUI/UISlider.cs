@@ -1,0 +1,8 @@
+// Stand-in for the UI library's UISlider: holds the slider value, kept within 0..1.
+using UnityEngine;
+
+public class UISlider : MonoBehaviour
+{
+    float mValue = 1f;
+    public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
+}
