@@ -21,7 +21,7 @@ namespace Example
             {
                 GameObject part = Go("/Model/part" + (i + 1), typeof(Renderer), parts[i]);
                 string[] names = { "part" + (i + 1) + "_tex1", "part" + (i + 1) + "_tex2", "part" + (i + 1) + "_tex3" };
-                Component c = part.GetComponent(parts[i]);
+                Component c = part.GetComponent(parts[i].Name);
                 string[] fields = i < 2 ? new[] { "textura1", "textura2", "textura3" } : new[] { "texture1", "texture2", "texture3" };
                 for (int k = 0; k < 3; k++) Wire(c, fields[k], Blank(names[k]));
             }

@@ -21,21 +21,26 @@ namespace UnityEngine
             OpenedURLs.Clear();
         }
 
-        // inside a frame the load happens at its end, like Unity; from the host it happens at once
+        // inside a frame (or a load) the load happens at the end of the frame, like Unity; from the host it happens at once
         public static void LoadLevel(string name)
         {
-            if (Loop.inFrame) Loop.pendingLevel = name;
+            if (Loop.inFrame || Loop.loading) Loop.pendingLevel = name;
             else Load(name);
         }
 
         internal static void Load(string name)
         {
-            Loop.ClearScene(true);
-            loadedLevelName = name;
-            Host.Print("LoadLevel " + name);
-            System.Action setup;
-            if (Host.Scenes.TryGetValue(name, out setup)) Loop.Build(setup);
-            else Host.Print("Scene " + name + " is not set up: left empty");
+            Loop.loading = true;
+            try
+            {
+                Loop.ClearScene(true);
+                loadedLevelName = name;
+                Host.Print("LoadLevel " + name);
+                System.Action setup;
+                if (Host.Scenes.TryGetValue(name, out setup)) Loop.Build(setup);
+                else Host.Print("Scene " + name + " is not set up: left empty");
+            }
+            finally { Loop.loading = false; }
         }
 
         public static void Quit() { QuitCalled = true; Host.Print("Application.Quit"); }

@@ -13,7 +13,6 @@ namespace UnityEngine
         internal bool activeSelfFlag = true;
         internal bool isPrefab;
         internal bool dontDestroy;
-        internal long order;
         public string tag = "Untagged";
         public int layer;
 
@@ -39,11 +38,11 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (activeSelfFlag == value) return;
-            bool was = activeInHierarchy;
+            var was = Loop.LiveTree(this);
             activeSelfFlag = value;
-            bool now = activeInHierarchy;
-            if (!inScene || was == now) return;
-            if (now) Loop.Activate(this); else Loop.Deactivate(this);
+            if (!inScene) return;
+            if (value) Loop.Activate(Loop.LiveTree(this).Except(was).ToList());
+            else Loop.Deactivate(was.Where(x => !x.activeInHierarchy).ToList());
         }
 
         public bool CompareTag(string t) { return tag == t; }
@@ -67,7 +66,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { foreach (var c in components) if (c is T t && !c.destroyed) return t; return default(T); }
-        public Component GetComponent(Type type) { foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
         public Component GetComponent(string typeName)
         {
             foreach (var c in components) if (!c.destroyed && c.GetType().Name == typeName) return c;

@@ -21,7 +21,6 @@ namespace UnityEngine
         public static void Reset()
         {
             Loop.Reset();
-            Loop.ClearScene(false);
             Scene.Clear();
             Time.Reset();
             Input.Reset();
@@ -29,7 +28,7 @@ namespace UnityEngine
             Physics.Reset();
             Application.Reset();
             Screen.Reset();
-            Handheld.vibrations = 0;
+            Handheld.Vibrations = 0;
             Output.Clear();
             Resetting?.Invoke();
         }
@@ -39,7 +38,7 @@ namespace UnityEngine
         public static void Wait(float seconds)
         {
             float end = Time.time + seconds;
-            while (Time.time < end - 1e-4f) Loop.Frame();
+            while (Time.time <= end + 1e-4f) Loop.Frame();
         }
 
         public static GameObject Prefab(string name)

@@ -58,14 +58,8 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static int systemMemorySize
-        {
-            get
-            {
-                try { return (int)(System.GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); }
-                catch { return 2048; }
-            }
-        }
+        // this machine's memory in MB; the host may set another value
+        public static int systemMemorySize { get; set; } = (int)(System.GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024));
         public static string deviceUniqueIdentifier
         {
             get
@@ -79,7 +73,7 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        public static int vibrations;
-        public static void Vibrate() { vibrations++; Host.Print("Handheld.Vibrate"); }
+        public static int Vibrations;   // host side: how many times Vibrate was called
+        public static void Vibrate() { Vibrations++; Host.Print("Handheld.Vibrate"); }
     }
 }

@@ -66,6 +66,8 @@ namespace UnityEngine
             if (from is Behaviour fb) ((Behaviour)to).enabledFlag = fb.enabledFlag;
             for (var t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != null; t = t.BaseType)
                 CopyDeclared(t, from, to, map, 0);
+            // each copied renderer gets its own material instance
+            if (to is Renderer r && r.mat != null) r.mat = (Material)r.mat.MemberwiseCloneObject();
         }
 
         static void CopyDeclared(Type t, object from, object to, Dictionary<Object, Object> map, int depth)
@@ -73,7 +75,7 @@ namespace UnityEngine
             bool ours = t.Assembly == stubs;
             foreach (var f in t.GetFields(Flags))
             {
-                if (f.IsLiteral || f.IsNotSerialized) continue;
+                if (f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                 if (!ours && (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))) continue;
                 object v;
                 if (TryCopy(f.GetValue(from), f.FieldType, map, depth, out v)) f.SetValue(to, v);

@@ -10,13 +10,17 @@ namespace UnityEngine
     internal static class Scene
     {
         static readonly List<GameObject> objects = new List<GameObject>();
-        static long counter;
         internal static bool makingPrefab;
         internal static bool building;
 
-        internal static void Register(GameObject g) { g.order = counter++; objects.Add(g); }
+        internal static void Register(GameObject g) { objects.Add(g); }
         internal static void Unregister(GameObject g) { objects.Remove(g); }
-        internal static void Clear() { objects.Clear(); }
+        // drops everything without messages; old references then compare equal to null
+        internal static void Clear()
+        {
+            foreach (var g in objects) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
+            objects.Clear();
+        }
         internal static List<GameObject> All() { return objects.Where(g => g.inScene).ToList(); }
         internal static List<GameObject> Roots() { return objects.Where(g => g.inScene && g.transform.parent == null).ToList(); }
         internal static void SetPrefab(GameObject g, bool prefab)
@@ -46,19 +50,19 @@ namespace UnityEngine
     {
         internal class Timer { public string method; public float at; public bool cancelled; }
 
-        internal static bool inFrame;
+        internal static bool inFrame, loading;
         static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
         internal static string pendingLevel;
 
-        internal static void Reset() { pendingDestroy.Clear(); pendingLevel = null; inFrame = false; Scene.building = false; Scene.makingPrefab = false; }
+        internal static void Reset() { pendingDestroy.Clear(); pendingLevel = null; inFrame = false; loading = false; Scene.building = false; Scene.makingPrefab = false; }
 
         // ---- reflection dispatch ----
         const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, int, bool), MethodInfo> methodCache = new Dictionary<(Type, string, int, bool), MethodInfo>();
 
         internal static MethodInfo FindMethod(Type type, string name, int argc, bool loose)
         {
-            string key = type.FullName + ":" + name + ":" + argc + ":" + loose;
+            var key = (type, name, argc, loose);
             MethodInfo m;
             if (methodCache.TryGetValue(key, out m)) return m;
             for (var t = type; t != null && m == null; t = t.BaseType)
@@ -74,7 +78,8 @@ namespace UnityEngine
         internal static void Report(Exception e)
         {
             while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-            Host.Print(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+            var where = (e.StackTrace ?? "").Split('\n')[0].Trim();
+            Host.Print(e.GetType().Name + ": " + e.Message + " " + where);
         }
 
         // invoke a method by name; returns its result (null if missing or it threw)
@@ -86,7 +91,16 @@ namespace UnityEngine
         }
         static object InvokeMethod(object target, MethodInfo m, object[] args)
         {
-            try { return m.Invoke(target, m.GetParameters().Length == 0 ? null : args); }
+            var ps = m.GetParameters();
+            try
+            {
+                if (ps.Length == 0) return m.Invoke(target, null);
+                var a = (object[])args.Clone();
+                for (int i = 0; i < ps.Length; i++)
+                    if (a[i] is IConvertible && !ps[i].ParameterType.IsInstanceOfType(a[i]) && ps[i].ParameterType.IsPrimitive)
+                        a[i] = Convert.ChangeType(a[i], ps[i].ParameterType);
+                return m.Invoke(target, a);
+            }
             catch (Exception e) { Report(e); return null; }
         }
 
@@ -138,9 +152,10 @@ namespace UnityEngine
                 foreach (var c in x.components.ToArray()) Wake(c);
             }
         }
-        internal static void Activate(GameObject g)
+        internal static List<GameObject> LiveTree(GameObject g) { return Subtree(g).Where(x => x.live).ToList(); }
+        internal static void Activate(List<GameObject> now)
         {
-            foreach (var x in Subtree(g).ToList())
+            foreach (var x in now)
             {
                 if (!x.live) continue;
                 foreach (var c in x.components.ToArray())
@@ -150,11 +165,10 @@ namespace UnityEngine
                 }
             }
         }
-        internal static void Deactivate(GameObject g)
+        internal static void Deactivate(List<GameObject> was)
         {
-            foreach (var x in Subtree(g).ToList())
+            foreach (var x in was)
             {
-                if (x != g && !x.activeSelf) continue;
                 foreach (var c in x.components.ToArray())
                 {
                     if (!(c is MonoBehaviour mb)) continue;
@@ -178,8 +192,9 @@ namespace UnityEngine
                 if (g.transform.parentT != null) g.transform.parentT.children.Remove(g.transform);
                 g.transform.parentT = null;
             }
-            else if (o is Component c && !(c is Transform))
+            else if (o is Component c)
             {
+                if (c is Transform) return; // a Transform goes only with its GameObject
                 EndComponent(c, c.go != null && c.go.activeInHierarchy);
                 c.go?.components.Remove(c);
             }
@@ -220,7 +235,6 @@ namespace UnityEngine
             inFrame = true;
             Time.frameCount++;
             Time.deltaTime = Host.FrameTime;
-            Time.time += Time.deltaTime;
             try
             {
                 foreach (var mb in Behaviours())
@@ -236,7 +250,7 @@ namespace UnityEngine
                 GUI.EndPass();
                 RunDestroys();
             }
-            finally { inFrame = false; }
+            finally { inFrame = false; Time.Advance(Time.deltaTime); }
             if (pendingLevel != null) { var l = pendingLevel; pendingLevel = null; Application.Load(l); }
         }
 
@@ -308,7 +322,6 @@ namespace UnityEngine
         {
             Scene.building = true;
             try { setup(); }
-            catch (Exception e) { Report(e); }
             finally { Scene.building = false; }
             foreach (var g in Scene.All())
                 if (g.live) foreach (var c in g.components.ToArray()) Wake(c);

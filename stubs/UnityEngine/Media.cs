@@ -6,13 +6,12 @@ namespace UnityEngine
     public class Material : Object
     {
         public Texture mainTexture;
-        public Color color = Color.white;
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
-        Material mat;
+        internal Material mat;
         public Material material { get { if (mat == null) mat = new Material { name = name }; return mat; } set { mat = value; } }
     }
 

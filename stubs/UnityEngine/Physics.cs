@@ -197,7 +197,6 @@ namespace UnityEngine
                     foreach (var c in g.components) if (c is Collider col && Usable(col)) list.Add(col);
             return list;
         }
-        static bool Dynamic(Collider c) { var r = c.attachedRigidbody; return r != null && !r.isKinematic; }
 
         // ---- queries ----
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
@@ -261,37 +260,37 @@ namespace UnityEngine
         }
 
         // ---- simulation step: move bodies, push them out of static colliders, report first touches ----
+        class Entry { public Collider c; public Rigidbody rb; public bool dyn; public Shape shape; }
+
         internal static void Step(float dt)
         {
-            var all = Colliders();
-            var bodies = all.Select(c => c.attachedRigidbody).Where(r => r != null && !r.isKinematic).Distinct().ToList();
-            foreach (var body in bodies)
+            var all = Colliders().Select(c => { var r = c.attachedRigidbody; return new Entry { c = c, rb = r, dyn = r != null && !r.isKinematic, shape = c.Shape() }; }).ToList();
+            foreach (var body in all.Where(e => e.dyn).Select(e => e.rb).Distinct().ToList())
             {
-                if (body.destroyed || !body.gameObject.live) continue;
                 if (body.useGravity) body.velocity = body.velocity + gravity * dt;
-                var own = all.Where(c => c.attachedRigidbody == body).ToList();
+                var own = all.Where(e => e.rb == body).ToList();
                 var disp = body.velocity * dt;
                 float step = 0.25f;
-                foreach (var c in own) { var s = c.Shape(); step = Math.Max(step, 0.5f * Math.Min(s.max.x - s.min.x, Math.Min(s.max.y - s.min.y, s.max.z - s.min.z))); }
+                foreach (var e in own) step = Math.Max(step, 0.5f * Math.Min(e.shape.max.x - e.shape.min.x, Math.Min(e.shape.max.y - e.shape.min.y, e.shape.max.z - e.shape.min.z)));
                 int n = Math.Min(50, Math.Max(1, (int)Math.Ceiling(Len(disp) / step)));
                 for (int i = 0; i < n; i++)
                 {
                     body.transform.position = body.transform.position + disp * (1f / n);
                     if (Resolve(body, own, all)) break;
                 }
+                foreach (var e in own) e.shape = e.c.Shape();
             }
             var now = new HashSet<(Collider, Collider)>();
             var events = new List<(Collider, Collider, Vector3, Vector3)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
-                    Collider a = all[i], b = all[j];
-                    if (!Dynamic(a) && !Dynamic(b)) continue;
-                    if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
+                    Entry a = all[i], b = all[j];
+                    if (!a.dyn && !b.dyn || a.rb != null && a.rb == b.rb) continue;
                     Vector3 p, nrm; float d;
-                    if (!Contact(a.Shape(), b.Shape(), out p, out nrm, out d)) continue;
-                    now.Add((a, b));
-                    if (!touching.Contains((a, b))) events.Add((a, b, p, nrm));
+                    if (!Contact(a.shape, b.shape, out p, out nrm, out d)) continue;
+                    now.Add((a.c, b.c));
+                    if (!touching.Contains((a.c, b.c)) && !touching.Contains((b.c, a.c))) events.Add((a.c, b.c, p, nrm));
                 }
             touching = now;
             foreach (var e in events)
@@ -302,17 +301,17 @@ namespace UnityEngine
         }
 
         // push the body out of static colliders it sinks into; true if it hit something new
-        static bool Resolve(Rigidbody body, List<Collider> own, List<Collider> all)
+        static bool Resolve(Rigidbody body, List<Entry> own, List<Entry> all)
         {
             bool hitNew = false;
-            foreach (var c in own)
+            foreach (var e in own)
                 foreach (var o in all)
                 {
-                    if (o.attachedRigidbody == body) continue;
+                    if (o.rb == body) continue;
                     Vector3 p, nrm; float d;
-                    if (!Contact(c.Shape(), o.Shape(), out p, out nrm, out d)) continue;
-                    if (!touching.Contains((c, o)) && !touching.Contains((o, c))) hitNew = true;
-                    if (Dynamic(o)) continue;
+                    if (!Contact(e.c.Shape(), o.shape, out p, out nrm, out d)) continue;
+                    if (!touching.Contains((e.c, o.c)) && !touching.Contains((o.c, e.c))) hitNew = true;
+                    if (o.dyn) continue;
                     body.transform.position = body.transform.position + nrm * Math.Max(0f, d - 0.001f);
                     var v = body.velocity; float into = v.x * nrm.x + v.y * nrm.y + v.z * nrm.z;
                     if (into < 0) body.velocity = v - nrm * into;

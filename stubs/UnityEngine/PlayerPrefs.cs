@@ -9,19 +9,15 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, string> values = new Dictionary<string, string>();
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue)
         {
             string v; int i;
             return values.TryGetValue(key, out v) && int.TryParse(v, out i) ? i : defaultValue;
         }
         public static void SetInt(string key, int value) { values[key] = value.ToString(); }
-        public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { string v; return values.TryGetValue(key, out v) ? v : defaultValue; }
         public static void SetString(string key, string value) { values[key] = value ?? ""; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
 
         // host side
         public static void LoadFrom(string path)

@@ -3,10 +3,12 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time { get; internal set; }
+        static double clock;
+        public static float time { get; private set; }
         public static float deltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
-        internal static void Reset() { time = 0; deltaTime = 0; frameCount = 0; }
+        internal static void Advance(float dt) { clock += dt; time = (float)clock; }
+        internal static void Reset() { clock = 0; time = 0; deltaTime = 0; frameCount = 0; }
     }
 
     public static class Debug
