@@ -17,6 +17,9 @@ namespace Example
             Host.Scenes[First] = Menu0;
             Host.Scenes["Menu1_START"] = Menu1_START;
             Host.Scenes[Viewer] = ModelViewer;
+            RegisterNet();
+            RegisterLevels();
+            RegisterVs();
         }
 
         // An object at an absolute path such as "/UI Root/Panel/Label", parents made as needed.
