@@ -11,6 +11,7 @@ namespace Example
         {
             GameObject cam = Go("/Main Camera", typeof(Camera), typeof(Camara_f), typeof(Buttons), typeof(Buttons_texture), typeof(Skins));
             cam.GetComponent<Camera>().fieldOfView = 60;
+            cam.GetComponent<Camara_f>().velocidadZoom = 10;
             GameObject model = Go("/Model", typeof(Variable), typeof(Mouse_1), typeof(Rotacion));
             Mouse_1 mouse = model.GetComponent<Mouse_1>();
             mouse.sensibilidad = 5; mouse.factor = 1; mouse.suavizado = 10;
