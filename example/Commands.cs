@@ -32,6 +32,9 @@ namespace Example
                     Input.SetMouseButton(0, false); Input.SetAxis("Mouse X", 0); Input.SetAxis("Mouse Y", 0);
                     break;
                 case "show": Host.Print(Show(rest)); break;
+                // "choose PATH VALUE" picks a drop-down entry; "type PATH TEXT" fills a text field's label
+                case "choose": GameObject.Find(rest.Substring(0, rest.LastIndexOf(' '))).GetComponent<UIPopupList>().value = rest.Substring(rest.LastIndexOf(' ') + 1); Host.Frame(); break;
+                case "type": GameObject.Find(rest.Substring(0, rest.LastIndexOf(' '))).GetComponent<UILabel>().text = rest.Substring(rest.LastIndexOf(' ') + 1); Host.Frame(); break;
                 default: Host.Print("unknown command: " + w[0]); break;
             }
         }

@@ -1,4 +1,4 @@
-// Stand-in for the networking library's lobby: TNLobbyClient/TNUdpLobbyClient and ServerList; the only server it finds is this machine's own.
+// Stand-in for the networking library's lobby: TNLobbyClient/TNUdpLobbyClient and ServerList; it finds this machine's own server and those a test adds.
 using System.Net;
 using UnityEngine;
 
@@ -21,6 +21,10 @@ public class TNLobbyClient : MonoBehaviour
 {
     public int remotePort = 5129;
 
+    // Test helper: servers of other machines on the LAN (none unless a test adds one); they cannot be reached in-process.
+    public static readonly System.Collections.Generic.List<TNet.ServerList.Entry> otherServers = new System.Collections.Generic.List<TNet.ServerList.Entry>();
+    static TNLobbyClient() { Host.Resetting += () => otherServers.Clear(); }
+
     // Built on each read from the running, non-private local server.
     public static TNet.ServerList knownServers
     {
@@ -38,6 +42,7 @@ public class TNLobbyClient : MonoBehaviour
                     externalAddress = at,
                 });
             }
+            s.list.AddRange(otherServers);
             return s;
         }
     }
