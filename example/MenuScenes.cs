@@ -39,7 +39,7 @@ namespace Example
 
             Menu1_START_button b = Add<Menu1_START_button>(cam);
             b.Load_ding = Hidden("/UI Root/Load_ding");
-            GameObject loading = Go("/UI Root/Load_ding/Label", typeof(UILabel), typeof(Menu_loadding));
+            GameObject loading = Child(b.Load_ding, "Label", typeof(UILabel), typeof(Menu_loadding));
             loading.GetComponent<Menu_loadding>().is_show_loadding = true;
             b.Warning_panel = Hidden("/UI Root/Warning_panel");
             b.New_tag = Go("/UI Root/New_tag");
@@ -57,9 +57,9 @@ namespace Example
             b.copy_WX_hao = Hidden("/UI Root/copy_WX_hao");
             b.QQ2018 = Hidden("/UI Root/QQ2018");
             b.Ye_panel = Hidden("/UI Root/Ye_panel");
-            b.Text1 = Hidden("/UI Root/Ye_panel/Text1");
-            b.Text2 = Hidden("/UI Root/Ye_panel/Text2");
-            b.Text3 = Hidden("/UI Root/Ye_panel/Text3");
+            b.Text1 = Child(b.Ye_panel, "Text1"); b.Text1.SetActive(false);
+            b.Text2 = Child(b.Ye_panel, "Text2"); b.Text2.SetActive(false);
+            b.Text3 = Child(b.Ye_panel, "Text3"); b.Text3.SetActive(false);
             b.show_page = Hidden("/UI Root/show_page");
             b.Contact_us_right_now = Hidden("/UI Root/Contact_us_right_now");
             b.SID = Hidden("/UI Root/SID");
@@ -76,12 +76,23 @@ namespace Example
 
             // The settings panel, opened from the menu (so it refreshes the menu when closed).
             b.setting_panel = Hidden("/UI Root/setting_panel");
-            foreach (string t in new[] { "Checkbox_control11", "Checkbox_control12", "Checkbox_control31", "Checkbox_control32",
-                                          "Checkbox vibrate", "Checkbox bg yinliang", "Checkbox fight yinliang" })
-                Child(b.setting_panel, t, typeof(UIToggle), typeof(BoxCollider));
+            // Each toggle: its radio group (0: a check box) and the handler its change calls.
+            string[,] toggles = { { "Checkbox_control11", "1", "control_way_change" }, { "Checkbox_control12", "1", "" },
+                                  { "Checkbox_control31", "2", "back_way_chang" }, { "Checkbox_control32", "2", "" },
+                                  { "Checkbox vibrate", "0", "set1_vibrate" }, { "Checkbox bg yinliang", "0", "set1_bg_yinliang" },
+                                  { "Checkbox fight yinliang", "0", "set1_fight_yinliang" } };
+            for (int i = 0; i < toggles.GetLength(0); i++)
+            {
+                UIToggle t = Child(b.setting_panel, toggles[i, 0], typeof(UIToggle), typeof(BoxCollider)).GetComponent<UIToggle>();
+                t.group = int.Parse(toggles[i, 1]);
+                if (toggles[i, 2] != "") t.onChange.Add(new EventDelegate(b.setting_panel, toggles[i, 2]));
+            }
             Add<Setting_Manger>(b.setting_panel).create_controll = false;
 
-            Go("/UI Root/tips_label", typeof(UILabel), typeof(TypewriterEffect), typeof(Later_active_a_script));
+            // The tip's label and typewriter start switched off; Later_active_a_script switches them on.
+            GameObject tips = Go("/UI Root/tips_label", typeof(UILabel), typeof(TypewriterEffect), typeof(Later_active_a_script));
+            tips.GetComponent<UILabel>().enabled = false;
+            tips.GetComponent<TypewriterEffect>().enabled = false;
             Go("/UI Root/click_effect", typeof(Menu_invoke_disappear));
             Need_comment comment = Add<Need_comment>(Go("/UI Root/comment"));
             comment.pane_show_comment = Hidden("/UI Root/comment/pane_show_comment");
@@ -91,10 +102,11 @@ namespace Example
             Store(cam);
         }
 
-        static GameObject ItemButton(string path)
+        // An item's button with its state children: "1" and "2", and "3" (not bought) on the tanks that can be bought.
+        static GameObject ItemButton(string path, bool forSale = false)
         {
             GameObject go = Go(path);
-            foreach (string c in new[] { "1", "2", "3" }) Child(go, c);
+            foreach (string c in forSale ? new[] { "1", "2", "3" } : new[] { "1", "2" }) Child(go, c);
             return go;
         }
 
@@ -103,7 +115,7 @@ namespace Example
             garage_control g = Add<garage_control>(cam);
             g.buy_garage = Hidden("/UI Root/garage/buy_garage");
             g.coin_garage = Hidden("/UI Root/garage/coin_garage");
-            for (int i = 0; i < g.use_garage_button.Length; i++) g.use_garage_button[i] = ItemButton("/UI Root/garage/use_tank" + i);
+            for (int i = 0; i < g.use_garage_button.Length; i++) g.use_garage_button[i] = ItemButton("/UI Root/garage/use_tank" + i, i > 0);
         }
 
         static void Store(GameObject cam)
@@ -113,7 +125,7 @@ namespace Example
             s.confirm_error = Hidden("/UI Root/stone/confirm_error");
             s.confirm_pay_info1 = Hidden("/UI Root/stone/confirm_pay_info1");
             s.show_zhifubao_info = Hidden("/UI Root/stone/show_zhifubao_info");
-            s.zhifubao_info = Go("/UI Root/stone/show_zhifubao_info/zhifubao_info", typeof(UILabel));
+            s.zhifubao_info = Child(s.show_zhifubao_info, "zhifubao_info", typeof(UILabel));
             s.get_user_coin = Go("/UI Root/stone/user_coin", typeof(UILabel)).transform;
             s.buy_garage11 = ItemButton("/UI Root/stone/buy_garage11").transform;
             s.buy_garage12 = ItemButton("/UI Root/stone/buy_garage12").transform;
@@ -125,7 +137,7 @@ namespace Example
             l.Confirm_message = Hidden("/UI Root/stone/Confirm_message");
             l.query_message = Hidden("/UI Root/stone/query_message");
             l.Button_network_wrong1 = Hidden("/UI Root/stone/network_wrong");
-            l.Text_network_wrong1 = Go("/UI Root/stone/network_wrong/Text", typeof(UILabel)).transform;
+            l.Text_network_wrong1 = Child(l.Button_network_wrong1, "Text", typeof(UILabel)).transform;
             l.text_install_message = Go("/UI Root/stone/install_message", typeof(UILabel)).transform;
             l.VIP_fail = Hidden("/UI Root/stone/VIP_fail");
         }

@@ -1,4 +1,7 @@
 // Starts a scene through the example's set-ups, as the start does, for each test.
+using System;
+using System.Linq;
+using System.Reflection;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -9,10 +12,16 @@ namespace Tests
 {
     public static class Play
     {
+        // The game's settings (SET_arg's statics) as a new process has them, put back at every start.
+        static readonly FieldInfo[] Settings = typeof(SET_arg).GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
+        static readonly object[] Fresh = Settings.Select(f => Copy(f.GetValue(null))).ToArray();
+        static object Copy(object v) { return v is Array a ? a.Clone() : v; }
+
         // Fresh engine and saved data, then the scene; prefs are "key=value" pairs to save first.
         public static void Start(string scene, params string[] prefs)
         {
             Host.Reset();
+            for (int i = 0; i < Settings.Length; i++) Settings[i].SetValue(null, Copy(Fresh[i]));
             PlayerPrefs.DeleteAll();
             foreach (string p in prefs)
             {
@@ -20,6 +29,14 @@ namespace Tests
                 PlayerPrefs.SetString(p.Substring(0, cut), p.Substring(cut + 1));
             }
             Scenes.Register();
+            Application.LoadLevel(scene);
+        }
+
+        // A new start of the game that keeps the saved data, as the start does from its prefs file.
+        public static void Restart(string scene)
+        {
+            Host.Reset();
+            for (int i = 0; i < Settings.Length; i++) Settings[i].SetValue(null, Copy(Fresh[i]));
             Application.LoadLevel(scene);
         }
 
