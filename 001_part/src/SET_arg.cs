@@ -413,7 +413,6 @@ public class SET_arg : MonoBehaviour {
 
 	//玩家坦克
 	public static int base_HP=150;
-	public static bool full_HP=false;
 	public static int base_life=3;
 	public static bool extra_life=false;
 	public static int aim=1;

@@ -40,7 +40,7 @@ public class main_HP_manager : TNBehaviour
 		}
 		else
 		{
-			HP = SET_arg.full_HP == true?(SET_arg.base_HP):(SET_arg.base_HP-50);
+			HP = SET_arg.use_garage_rugged_2_F == true?(SET_arg.base_HP):(SET_arg.base_HP-50);
 		}
 		
 		HP_max = HP;//最大血量即初始血量
