@@ -17,13 +17,14 @@ public class EasyJoystick : MonoBehaviour
     // Marks that the next touch starts a new drag.
     public bool beginTouch;
 
-    Vector2 axis;
+    float axisX, axisY;
 
     // Host call: a finger moves the stick to (x, y), each clamped to [-1, 1]; a hidden stick can't be touched.
     public void SetAxis(float x, float y)
     {
         if (!enabled || !gameObject.activeInHierarchy) return;
-        axis = new Vector2(Mathf.Clamp(x, -1f, 1f), Mathf.Clamp(y, -1f, 1f));
+        axisX = Mathf.Clamp(x, -1f, 1f);
+        axisY = Mathf.Clamp(y, -1f, 1f);
         bx = true;
         beginTouch = false;
     }
@@ -31,7 +32,8 @@ public class EasyJoystick : MonoBehaviour
     // Centres the stick and drops the touch.
     public void reset()
     {
-        axis = Vector2.zero;
+        axisX = 0f;
+        axisY = 0f;
         bx = false;
     }
 
@@ -42,9 +44,8 @@ public class EasyJoystick : MonoBehaviour
         if (type == null) return;
         object target = GetStatic(type, receiverMember);
         if (target == null || (target is UnityEngine.Object uo && uo == null)) return;
-        Vector2 a = bx ? axis : Vector2.zero;
-        if (!string.IsNullOrEmpty(xAxisMember)) SetMember(target, xAxisMember, a.x);
-        if (!string.IsNullOrEmpty(yAxisMember)) SetMember(target, yAxisMember, a.y);
+        if (!string.IsNullOrEmpty(xAxisMember)) SetMember(target, xAxisMember, bx ? axisX : 0f);
+        if (!string.IsNullOrEmpty(yAxisMember)) SetMember(target, yAxisMember, bx ? axisY : 0f);
     }
 
     const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic;

@@ -5,9 +5,8 @@ using UnityEngine;
 public class TNAutoCreate : MonoBehaviour
 {
     public GameObject prefab;
-    public bool persistent = false;
 
-    void Start() { TNManager.Create(prefab, transform.position, transform.rotation, persistent); }
+    void Start() { TNManager.Create(prefab, transform.position, transform.rotation, false); }
 }
 
 // Would send its object's state to the other players; with none, it only holds its settings.

@@ -22,8 +22,6 @@ public static class TNManager
         channelID = -1;
         channelClosed = false;
         playerLimit = 0;
-        timeout = 0;
-        udpPort = 0;
     }
 
     public static bool isConnected { get; private set; }
@@ -34,7 +32,7 @@ public static class TNManager
 
     public static TNet.Player player { get { return local; } }
     public static int playerID { get { return local.id; } }
-    public static string playerName { get { return local.name; } set { local.name = value; } }
+    public static string playerName { get { return local.name; } }
     // The other players in the channel (the local one is not listed).
     public static TNet.List<TNet.Player> players { get { return others; } }
     public static int ping { get { return 0; } } // in-process: no round trip
@@ -43,8 +41,6 @@ public static class TNManager
     public static int channelID { get; private set; } = -1;
     public static bool channelClosed { get; private set; }
     public static int playerLimit { get; private set; }
-    public static int timeout { get; private set; }
-    public static int udpPort { get; private set; }
 
     public static TNet.Player GetPlayer(int id)
     {
@@ -137,8 +133,9 @@ public static class TNManager
     }
     public static void CloseChannel() { channelClosed = true; }
     public static void SetPlayerLimit(int max) { playerLimit = max; }
-    public static void SetTimeout(int seconds) { timeout = seconds; }
-    public static void StartUDP(int port) { udpPort = port; }
+    // In-process there is no connection to time out and no UDP socket.
+    public static void SetTimeout(int seconds) { }
+    public static void StartUDP(int port) { }
 
     // Everyone in the channel loads the level; here that is the local player.
     public static void LoadLevel(string levelName) { Application.LoadLevel(levelName); }

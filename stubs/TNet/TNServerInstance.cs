@@ -7,7 +7,7 @@ public static class TNServerInstance
 
     public static bool isActive { get; private set; }
     public static string serverName = "Game Server";
-    // Recorded; read by TNManager.Connect, the lobby list and tests.
+    // Recorded; read by TNManager.Connect and the lobby list.
     public static int port { get; private set; }
     public static bool isPrivate { get; private set; }
 

@@ -13,9 +13,8 @@ namespace UnityEngine
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        // Host side: what copyText last put on the clipboard, and the screen size (inches) the device reports.
+        // Host side: what copyText last put on the clipboard.
         public static string Clipboard;
-        public static double ScreenSize = 5.0;
         static bool paid;
 
         // Test call only: from now on the billing plug-ins answer paid (until Host.Reset).
@@ -35,7 +34,7 @@ namespace UnityEngine
 
         static AndroidJavaClass()
         {
-            Host.Resetting += () => { Clipboard = null; ScreenSize = 5.0; paid = false; };
+            Host.Resetting += () => { Clipboard = null; paid = false; };
         }
 
         public AndroidJavaClass(string className) : base(className)
@@ -61,7 +60,7 @@ namespace UnityEngine
             {
                 case "copyText": Clipboard = (string)args[1]; return null;
                 case "go_to_weichat": return null;
-                case "getScreenSizeOfDevice": return ScreenSize;
+                case "getScreenSizeOfDevice": return 5.0; // inches
             }
             // Billing plug-in: every call is printed, and answers go to the object named by the last argument.
             Host.Print("billing: " + className + "." + method + "(" + string.Join(", ", args) + ")");

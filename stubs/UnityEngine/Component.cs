@@ -19,14 +19,11 @@ namespace UnityEngine
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(string typeName) { return go.GetComponent(typeName); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
 
         public Renderer renderer { get { return go.renderer; } }
         public Rigidbody rigidbody { get { return go.rigidbody; } }
-        public Collider collider { get { return go.collider; } }
         public Camera camera { get { return go.camera; } }
         public Animation animation { get { return go.animation; } }
-        public AudioSource audio { get { return go.audio; } }
     }
 
     public class Behaviour : Component
@@ -62,30 +59,24 @@ namespace UnityEngine
             Loop.Step(c); // runs to the first yield right away, like Unity
             return c;
         }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
-            var e = Loop.Invoke(this, methodName, value == null ? new object[0] : new[] { value }) as IEnumerator;
-            if (e == null) return null;
-            var c = StartCoroutine(e);
-            c.methodName = methodName;
-            return c;
+            var e = Loop.Invoke(this, methodName, new object[0]) as IEnumerator;
+            return e == null ? null : StartCoroutine(e);
         }
         internal void StopCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
     }
 
-    public class YieldInstruction { }
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal IEnumerator routine;
         internal MonoBehaviour owner;
-        internal string methodName;
         internal bool done;
         internal object waiting;   // what the routine yielded last
         internal float resumeAt;
         internal int yieldedFrame;
     }
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }

@@ -1,12 +1,10 @@
-// Stand-in for the Unity engine's GameObject: name, tag, layer, active state, components, Find by path/tag, SendMessage.
+// Stand-in for the Unity engine's GameObject: name, tag, layer, active state, components, Find by path/tag.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -16,7 +14,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             objName = name;
@@ -85,22 +82,11 @@ namespace UnityEngine
             foreach (var ch in g.transform.children) Collect(ch.gameObject, inactive, list);
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool got = Loop.Message(this, methodName, value == null ? new object[0] : new[] { value }, true);
-            if (!got && options == SendMessageOptions.RequireReceiver)
-                Host.Print("SendMessage " + methodName + " has no receiver on " + name);
-        }
-
         // old shortcuts
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
         // lookups over the scene
         public static GameObject Find(string name)

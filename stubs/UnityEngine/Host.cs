@@ -28,7 +28,6 @@ namespace UnityEngine
             Physics.Reset();
             Application.Reset();
             Screen.Reset();
-            Handheld.Vibrations = 0;
             Output.Clear();
             Resetting?.Invoke();
         }

@@ -33,10 +33,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width = 1280;
         public static int height = 720;
         public static int sleepTimeout = SleepTimeout.SystemSetting;
-        internal static void Reset() { width = 1280; height = 720; sleepTimeout = SleepTimeout.SystemSetting; }
+        internal static void Reset() { height = 720; sleepTimeout = SleepTimeout.SystemSetting; }
     }
 
     public static class GUI
@@ -58,8 +57,8 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        // this machine's memory in MB; the host may set another value
-        public static int systemMemorySize { get; set; } = (int)(System.GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024));
+        // this machine's memory in MB
+        public static int systemMemorySize { get; } = (int)(System.GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024));
         public static string deviceUniqueIdentifier
         {
             get
@@ -73,7 +72,6 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        public static int Vibrations;   // host side: how many times Vibrate was called
-        public static void Vibrate() { Vibrations++; Host.Print("Handheld.Vibrate"); }
+        public static void Vibrate() { Host.Print("Handheld.Vibrate"); }
     }
 }

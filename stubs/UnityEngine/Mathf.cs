@@ -6,19 +6,13 @@ public static class Mathf {
     public const float PI = MathF.PI;
     public const float Deg2Rad = MathF.PI / 180f;
     public const float Rad2Deg = 180f / MathF.PI;
-    public const float Epsilon = float.Epsilon;
 
     public static float Abs(float f) { return MathF.Abs(f); }
-    public static int Abs(int i) { return Math.Abs(i); }
     public static float Sqrt(float f) { return MathF.Sqrt(f); }
     public static float Sin(float f) { return MathF.Sin(f); }
     public static float Cos(float f) { return MathF.Cos(f); }
-    public static float Asin(float f) { return MathF.Asin(f); }
-    public static float Acos(float f) { return MathF.Acos(f); }
     public static float Atan2(float y, float x) { return MathF.Atan2(y, x); }
     public static int FloorToInt(float f) { return (int)MathF.Floor(f); }
-    public static float Min(float a, float b) { return a < b ? a : b; }
-    public static float Max(float a, float b) { return a > b ? a : b; }
     public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
     public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
     public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }

@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         public bool enabled = true;
         internal Material mat;
-        public Material material { get { if (mat == null) mat = new Material { name = name }; return mat; } set { mat = value; } }
+        public Material material { get { if (mat == null) mat = new Material { name = name }; return mat; } }
     }
 
     public class Camera : Behaviour
@@ -28,28 +28,17 @@ namespace UnityEngine
         public bool IsPlaying(string name) { return current == name; }
     }
 
-    // a placeholder clip: length 0 means "plays until stopped"
-    public class AudioClip : Object
-    {
-        public float length;
-    }
+    // a placeholder clip: it plays until stopped
+    public class AudioClip : Object { }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool loop;
         bool playing;
-        float startedAt;
 
-        public void Play() { playing = true; startedAt = Time.time; }
+        public void Play() { playing = true; }
         public void Stop() { playing = false; }
-        public bool isPlaying
-        {
-            get
-            {
-                if (playing && !loop && clip != null && clip.length > 0 && Time.time - startedAt >= clip.length) playing = false;
-                return playing && enabled && gameObject.activeInHierarchy;
-            }
-        }
+        public bool isPlaying { get { return playing && enabled && gameObject.activeInHierarchy; } }
     }
 }

@@ -5,8 +5,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
+    public enum ForceMode { Force, Acceleration, Impulse }
+    public enum CollisionDetectionMode { Discrete, Continuous }
 
     public class Collider : Component
     {
@@ -27,13 +27,12 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        public Vector3 center = new Vector3(0, 0, 0);
         public float radius = 0.5f;
         internal override Physics.Shape Shape()
         {
             var s = transform.lossyScale;
             float k = Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
-            return Physics.Shape.Sphere(transform.TransformPoint(center), radius * k);
+            return Physics.Shape.Sphere(transform.position, radius * k);
         }
     }
 
@@ -44,7 +43,6 @@ namespace UnityEngine
         public Vector3 velocity = new Vector3(0, 0, 0);
         public float mass = 1f;
         public bool useGravity = true;
-        public bool isKinematic;
         public CollisionDetectionMode collisionDetectionMode;
 
         public void AddForce(Vector3 force, ForceMode mode)
@@ -55,7 +53,6 @@ namespace UnityEngine
                 case ForceMode.Force: velocity = velocity + force * (dt / mass); break;
                 case ForceMode.Acceleration: velocity = velocity + force * dt; break;
                 case ForceMode.Impulse: velocity = velocity + force * (1f / mass); break;
-                default: velocity = velocity + force; break;
             }
         }
         // no rotation is simulated, so the point does not matter
@@ -66,8 +63,6 @@ namespace UnityEngine
     {
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public Collider thisCollider { get; internal set; }
-        public Collider otherCollider { get; internal set; }
     }
 
     public class Collision
@@ -76,16 +71,11 @@ namespace UnityEngine
         public ContactPoint[] contacts { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public static class LayerMask
@@ -220,17 +210,17 @@ namespace UnityEngine
             foreach (var c in Colliders())
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
-                float t; Vector3 n;
-                if (!RayShape(origin, dir, c.Shape(), out t, out n) || t > best) continue;
+                float t;
+                if (!RayShape(origin, dir, c.Shape(), out t) || t > best) continue;
                 best = t; found = true;
-                hitInfo = new RaycastHit { collider = c, distance = t, point = origin + dir * t, normal = n };
+                hitInfo = new RaycastHit { collider = c };
             }
             return found;
         }
         // entry distance of a ray into a shape; a ray starting inside does not hit it, like Unity
-        static bool RayShape(Vector3 o, Vector3 d, Shape s, out float t, out Vector3 n)
+        static bool RayShape(Vector3 o, Vector3 d, Shape s, out float t)
         {
-            t = 0; n = new Vector3(0, 1, 0);
+            t = 0;
             if (s.sphere)
             {
                 var m = o - s.c;
@@ -239,23 +229,21 @@ namespace UnityEngine
                 float disc = b * b - cc;
                 if (disc < 0) return false;
                 t = -b - (float)Math.Sqrt(disc);
-                if (t < 0) return false;
-                var hp = o + d * t - s.c; n = hp * (1f / Math.Max(Len(hp), 1e-6f));
-                return true;
+                return t >= 0;
             }
-            float tmin = float.MinValue, tmax = float.MaxValue; int axis = 0; float sign = 1;
+            float tmin = float.MinValue, tmax = float.MaxValue;
             for (int i = 0; i < 3; i++)
             {
                 float oi = Get(o, i), di = Get(d, i), lo = Get(s.min, i), hi = Get(s.max, i);
                 if (Math.Abs(di) < 1e-9f) { if (oi < lo || oi > hi) return false; continue; }
-                float t1 = (lo - oi) / di, t2 = (hi - oi) / di, sg = -1;
-                if (t1 > t2) { var x = t1; t1 = t2; t2 = x; sg = 1; }
-                if (t1 > tmin) { tmin = t1; axis = i; sign = sg; }
+                float t1 = (lo - oi) / di, t2 = (hi - oi) / di;
+                if (t1 > t2) { var x = t1; t1 = t2; t2 = x; }
+                if (t1 > tmin) tmin = t1;
                 tmax = Math.Min(tmax, t2);
                 if (tmin > tmax) return false;
             }
             if (tmin < 0) return false;
-            t = tmin; n = Axis(axis, sign);
+            t = tmin;
             return true;
         }
 
@@ -264,7 +252,7 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            var all = Colliders().Select(c => { var r = c.attachedRigidbody; return new Entry { c = c, rb = r, dyn = r != null && !r.isKinematic, shape = c.Shape() }; }).ToList();
+            var all = Colliders().Select(c => { var r = c.attachedRigidbody; return new Entry { c = c, rb = r, dyn = r != null, shape = c.Shape() }; }).ToList();
             foreach (var body in all.Where(e => e.dyn).Select(e => e.rb).Distinct().ToList())
             {
                 if (body.useGravity) body.velocity = body.velocity + gravity * dt;
@@ -324,7 +312,7 @@ namespace UnityEngine
             var col = new Collision
             {
                 collider = other,
-                contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } }
+                contacts = new[] { new ContactPoint { point = point, normal = normal } }
             };
             var targets = new List<GameObject> { self.gameObject };
             var rb = self.attachedRigidbody;

@@ -31,7 +31,6 @@ public struct Quaternion {
             else { ey = Mathf.Atan2(-m20, m00); ez = 0f; }
             return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
         }
-        set { this = Euler(value); }
     }
 
     static float Wrap(float a) {
@@ -105,12 +104,6 @@ public struct Quaternion {
         return Normalized(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
     }
 
-    // Angle in degrees between two rotations.
-    public static float Angle(Quaternion a, Quaternion b) {
-        float d = Mathf.Min(Mathf.Abs(Dot(Normalized(a), Normalized(b))), 1f);
-        return d > 0.999999f ? 0f : Mathf.Acos(d) * 2f * Mathf.Rad2Deg;
-    }
-
     public static Quaternion operator *(Quaternion a, Quaternion b) {
         return new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -125,11 +118,5 @@ public struct Quaternion {
         Vector3 t = Vector3.Cross(u, v) * 2f;
         return v + t * q.w + Vector3.Cross(u, t);
     }
-
-    public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-    public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-    public override bool Equals(object o) { return o is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w; }
-    public override int GetHashCode() { return (x, y, z, w).GetHashCode(); }
-    public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 }
 }

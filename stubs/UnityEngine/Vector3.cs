@@ -3,13 +3,10 @@ namespace UnityEngine {
 public struct Vector3 {
     public float x, y, z;
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-    public Vector3(float x, float y) : this(x, y, 0f) { }
 
     public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
     public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
     public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
-    public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
-    public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
     public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
     public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
     public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
@@ -17,33 +14,16 @@ public struct Vector3 {
     public float sqrMagnitude { get { return x * x + y * y + z * z; } }
     public float magnitude { get { return Mathf.Sqrt(sqrMagnitude); } }
     public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-    public void Normalize() { this = normalized; }
 
     public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
     public static Vector3 Cross(Vector3 a, Vector3 b) {
         return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
     }
-    public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
     public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-    public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp01(t); }
-    public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta) {
-        Vector3 d = target - current;
-        float dist = d.magnitude;
-        if (dist <= maxDistanceDelta || dist == 0f) return target;
-        return current + d / dist * maxDistanceDelta;
-    }
-    // Unsigned angle in degrees between two directions.
-    public static float Angle(Vector3 from, Vector3 to) {
-        float den = Mathf.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-        if (den < 1e-15f) return 0f;
-        return Mathf.Acos(Mathf.Clamp(Dot(from, to) / den, -1f, 1f)) * Mathf.Rad2Deg;
-    }
 
     public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
     public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-    public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
     public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-    public static Vector3 operator *(float d, Vector3 a) { return a * d; }
     public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
     // Equal when closer than 1e-5, as Unity compares vectors.
     public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-10f; }
