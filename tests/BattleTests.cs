@@ -12,21 +12,8 @@ namespace Tests
         const string Hud = "/UI Root/Panel_normal_control/";
         const string Lives = Hud + "Panel_blood/Label_lifes", HpLabel = Hud + "Panel_blood/Progress Bar Blood/Label_blood_Num";
 
-        // As single play does: the local server started and joined, then the level loaded, its
-        // tank made.
-        static GameObject Level(string level, params string[] prefs) { return Level(level, null, prefs); }
-
-        // `before` sets what an earlier scene left in the game's settings.
-        static GameObject Level(string level, System.Action before, params string[] prefs)
-        {
-            Play.Start("none", prefs);
-            before?.Invoke();
-            TNServerInstance.Start(5127, 0, 0, "server.dat");
-            TNManager.Connect("127.0.0.1:5127");
-            TNManager.JoinChannel(1, level);
-            Play.Do("wait 0.1");
-            return Player_control.local_player.gameObject;
-        }
+        static GameObject Level(string level, params string[] prefs) { return Play.Level(level, null, prefs); }
+        static GameObject Level(string level, System.Action before, params string[] prefs) { return Play.Level(level, before, prefs); }
 
         static string Text(string path) { return Play.Get<UILabel>(path).text; }
         static bool Active(string path) { GameObject go = GameObject.Find(path); return go != null && go.activeInHierarchy; }

@@ -10,15 +10,7 @@ namespace Tests
 {
     public class EnemyTests
     {
-        // As single play does: the local server started and joined, then the level loaded.
-        static void Level(string level)
-        {
-            Play.Start("none");
-            TNServerInstance.Start(5127, 0, 0, "server.dat");
-            TNManager.Connect("127.0.0.1:5127");
-            TNManager.JoinChannel(1, level);
-            Play.Do("wait 0.1");
-        }
+        static void Level(string level) { Play.Level(level, null); }
 
         static Transform Me { get { return Player_control.local_player.transform; } }
         static int Hp { get { return Player_control.local_player.GetComponent<main_HP_manager>().HP; } }

@@ -32,6 +32,19 @@ namespace Tests
             Application.LoadLevel(scene);
         }
 
+        // As single play does: the local server started and joined, then the level loaded, its tank
+        // made. `before` sets what an earlier scene left in the game's settings.
+        public static GameObject Level(string level, Action before, params string[] prefs)
+        {
+            Start("none", prefs);
+            before?.Invoke();
+            TNServerInstance.Start(5127, 0, 0, "server.dat");
+            TNManager.Connect("127.0.0.1:5127");
+            TNManager.JoinChannel(1, level);
+            Do("wait 0.1");
+            return Player_control.local_player.gameObject;
+        }
+
         // A new start of the game that keeps the saved data, as the start does from its prefs file.
         public static void Restart(string scene)
         {
