@@ -22,26 +22,21 @@ namespace Example
             RegisterVs();
         }
 
-        // An object at an absolute path such as "/UI Root/Panel/Label", parents made as needed.
+        // An object at an absolute path such as "/UI Root/Panel/Label", parents made as needed; a
+        // child is looked up under its parent, so one under a hidden panel is found too.
         public static GameObject Go(string path, params Type[] components)
         {
-            GameObject go = GameObject.Find(path);
-            if (go == null)
-            {
-                int cut = path.LastIndexOf('/');
-                go = new GameObject(path.Substring(cut + 1));
-                if (cut > 0) go.transform.parent = Go(path.Substring(0, cut)).transform;
-            }
-            foreach (Type t in components) go.AddComponent(t);
-            return go;
+            int cut = path.LastIndexOf('/');
+            if (cut <= 0) return Child(null, path.Substring(cut + 1), components);
+            return Child(Go(path.Substring(0, cut)), path.Substring(cut + 1), components);
         }
 
-        // A child by name under a parent, made if missing.
+        // A child by name under a parent (a root object when there is none), made if missing.
         public static GameObject Child(GameObject parent, string name, params Type[] components)
         {
-            Transform t = parent.transform.FindChild(name);
-            GameObject go = t != null ? t.gameObject : new GameObject(name);
-            go.transform.parent = parent.transform;
+            GameObject go = parent == null ? GameObject.Find("/" + name) : parent.transform.FindChild(name)?.gameObject;
+            if (go == null) go = new GameObject(name);
+            if (parent != null) go.transform.parent = parent.transform;
             foreach (Type c in components) go.AddComponent(c);
             return go;
         }
