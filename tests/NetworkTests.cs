@@ -98,6 +98,14 @@ namespace Tests
         }
 
         [Fact]
+        public void Coop_room_started_without_a_choice_starts_the_first_level()
+        {
+            Play.Start("Menu1_START");
+            Play.Do("wait 0.1", "click /Main Camera B_play_single", "wait 2", "click /Main Camera host_start_game");
+            Assert.Contains("LoadLevel level_1", Host.Output);
+        }
+
+        [Fact]
         public void Coop_room_quit_stops_the_server_and_returns_to_the_hall()
         {
             Play.Start("Menu2_game_hall");

@@ -1,5 +1,6 @@
 // Stand-in for the UI library's UIPopupList (drop-down): its items and chosen value; a new value calls the
-// onChange handlers with UIPopupList.current set to this list during the call.
+// onChange handlers with UIPopupList.current set to this list during the call. At its start, a list with no
+// value picks its first item.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,6 +10,11 @@ public class UIPopupList : MonoBehaviour
     public List<string> items = new List<string>();
     public List<EventDelegate> onChange = new List<EventDelegate>();
     string mValue;
+
+    void Start()
+    {
+        if (mValue == null && items.Count > 0) value = items[0];
+    }
 
     public string value
     {
