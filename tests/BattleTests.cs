@@ -245,6 +245,19 @@ namespace Tests
         }
 
         [Fact]
+        public void After_a_vs_game_the_menu_puts_single_play_back_on_its_own_rules()
+        {
+            Play.Start("Menu1_START");
+            Play.Do("wait 0.1", "click /Main Camera B_load_VS_mode", "click /Main Camera Game_hall_button_creat", "click /Main Camera host_start_game",
+                    "wait 0.1", "click /UI_NGUI_Manger B_player_quit_game", "click /UI_NGUI_Manger B_true_quit", "wait 1",
+                    "click /Main Camera B_play_single", "click /Main Camera host_start_game", "wait 0.1");
+            Assert.Equal("100/100", Text(HpLabel));
+            Hp(Player_control.local_player.gameObject).HP_change(-100, -1);
+            Play.Do("wait 3");
+            Assert.Equal("X2", Text(Lives));
+        }
+
+        [Fact]
         public void On_the_last_life_the_game_is_over_and_the_camera_follows_another_tank()
         {
             GameObject tank = Level("level_1");

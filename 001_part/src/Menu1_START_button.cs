@@ -81,6 +81,7 @@ public class Menu1_START_button : MonoBehaviour {
 		SET_arg.is_share_func_ads = false;
 		SET_arg.is_share_friends = true;
 		SET_arg.is_single_in_net = false;
+		SET_arg.VS_mode = false;
 
 		name_of_player.GetComponent<UILabel>().text = "[u]" + SET_arg.player_name + "[/u]";
 
