@@ -9,6 +9,7 @@ namespace Example
     public static class Commands
     {
         static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+        static string N(float f) { return f.ToString("0.##", CultureInfo.InvariantCulture); }
 
         public static void Run(string line)
         {
@@ -34,7 +35,20 @@ namespace Example
                 case "show": Host.Print(Show(rest)); break;
                 // "choose PATH VALUE" picks a drop-down entry; "type PATH TEXT" fills a text field's label
                 case "choose": GameObject.Find(rest.Substring(0, rest.LastIndexOf(' '))).GetComponent<UIPopupList>().value = rest.Substring(rest.LastIndexOf(' ') + 1); Host.Frame(); break;
-                case "type": GameObject.Find(rest.Substring(0, rest.LastIndexOf(' '))).GetComponent<UILabel>().text = rest.Substring(rest.LastIndexOf(' ') + 1); Host.Frame(); break;
+                // (with no TEXT, "type PATH" clears it)
+                case "type":
+                    int cut = GameObject.Find(rest) != null ? rest.Length : rest.LastIndexOf(' ');
+                    GameObject.Find(rest.Substring(0, cut)).GetComponent<UILabel>().text = cut < rest.Length ? rest.Substring(cut + 1) : "";
+                    Host.Frame();
+                    break;
+                // "tap X Z": in tap mode, a touch on the ground at (X, 0, Z) reaches the local tank
+                case "tap":
+                    if (Player_control.local_player.TMode_touch_control) Player_control.local_player.TMode_when_touch_sendRFC(new Vector3(F(w[1]), 0, F(w[2])));
+                    Host.Frame();
+                    break;
+                // "join NAME" / "leave NAME": another device's player joins or leaves the game
+                case "join": TNManager.AddPlayer(rest); Host.Frame(); break;
+                case "leave": TNManager.RemovePlayer(TNManager.players.Find(p => p.name == rest)); Host.Frame(); break;
                 default: Host.Print("unknown command: " + w[0]); break;
             }
         }
@@ -60,6 +74,9 @@ namespace Example
             GameObject go = GameObject.Find(path);
             if (go == null) return path + ": none";
             string s = path + ": " + (go.activeInHierarchy ? "active" : "inactive");
+            Vector3 at = go.transform.position;
+            s += " at=" + N(at.x) + " " + N(at.y) + " " + N(at.z) + " heading=" + N(go.transform.eulerAngles.y);
+            Camera c = go.GetComponent<Camera>(); if (c != null) s += " fov=" + N(c.fieldOfView);
             UILabel l = go.GetComponent<UILabel>(); if (l != null) s += " label=" + l.text;
             UISprite p = go.GetComponent<UISprite>(); if (p != null) s += " sprite=" + p.spriteName;
             UISlider d = go.GetComponent<UISlider>(); if (d != null) s += " slider=" + d.value.ToString(CultureInfo.InvariantCulture);

@@ -151,8 +151,8 @@ public static class TNManager
 
     public static void Destroy(GameObject go) { if (go != null) Object.Destroy(go); }
 
-    // Test helpers: another player joins / leaves the channel. Joining needs a channel that is open and not full;
-    // returns null otherwise. `asHost` makes the newcomer the channel's host.
+    // Another device's player joins / leaves the channel (the tests' and the start's join and leave lines).
+    // Joining needs a channel that is open and not full; returns null otherwise. `asHost` makes the newcomer the channel's host.
     public static TNet.Player AddPlayer(string name, bool asHost = false)
     {
         if (!isConnected || channelID < 0 || channelClosed || (playerLimit > 0 && others.Count + 1 >= playerLimit)) return null;
