@@ -429,15 +429,22 @@ public class Building_Boss : TNBehaviour {
 					data[5]=SET_arg.user_coin.ToString();			
 					// Saved level value 5 is never stored; it jumps to 6.
 					if(ix + 2==5)
-					         data[6]=(ix+2+2).ToString();
+					         data[6]=(ix+2+1).ToString();
 				        else
 						 	 data[6]=(ix+2).ToString();
 					SET_arg.misson_6_F =int.Parse(data[6]);
 					string arr=data[0]+"-"+data[1]+"-"+data[2]+"-"+data[3]+"-"+data[4]+"-"+data[5]+"-"+data[6];					
 					PlayerPrefs.SetString("data1",arr);
 				}
-				// Throws an index error if the current level is the last entry in AllLevel.
-				TNManager.LoadLevel(SET_arg.map_misson_single[ix+1]);
+				// After the last level all leave for the menu, as Final_boss_control does.
+				if(ix<SET_arg.map_misson_single.Length-1)
+					TNManager.LoadLevel(SET_arg.map_misson_single[ix+1]);
+				else
+				{
+					TNManager.Disconnect();
+					if(TNManager.isHosting) TNServerInstance.Stop("server.dat");
+					Application.LoadLevel("Menu1_START");
+				}
 				break;
 			}
 		}

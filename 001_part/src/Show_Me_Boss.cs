@@ -398,11 +398,11 @@ public class Show_Me_Boss : TNBehaviour
                     SplitArray1[3] = (SET_arg.misson_4_F) ? "1" : "0";
                     SplitArray1[4] = (SET_arg.misson_5_F) ? "1" : "0";
                     SplitArray1[5] = SET_arg.user_coin.ToString();
-                    // Moving from index 3 would give level 5. That value is bumped to 7, so unlock
-                    // progress skips levels 5 and 6.
+                    // Moving from index 3 would give level 5. That value is bumped to 6, so level 5
+                    // and the first sixth level open together.
                     if (i + 2 == 5)
                     {
-                        SplitArray1[6] = (i + 2 + 2).ToString();
+                        SplitArray1[6] = (i + 2 + 1).ToString();
                     }
                     else
                     {
@@ -416,9 +416,17 @@ public class Show_Me_Boss : TNBehaviour
                         + "-" + SplitArray1[3] + "-" + SplitArray1[4] + "-" + SplitArray1[5] + "-" + SplitArray1[6];
                     PlayerPrefs.SetString("data1", d);
                 }
-                // Index i + 1 must exist. If the current level is last in levels_name, this goes
-                // out of range.
-                TNManager.LoadLevel(SET_arg.map_misson_single[i + 1]);
+                // After the last level all leave for the menu, as Final_boss_control does.
+                if (i < SET_arg.map_misson_single.Length - 1)
+                {
+                    TNManager.LoadLevel(SET_arg.map_misson_single[i + 1]);
+                }
+                else
+                {
+                    TNManager.Disconnect();
+                    if (TNManager.isHosting) TNServerInstance.Stop("server.dat");
+                    Application.LoadLevel("Menu1_START");
+                }
                 break;
             }
         }
