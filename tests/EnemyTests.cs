@@ -191,6 +191,23 @@ namespace Tests
             Assert.Equal(1, Play.Get<Building_Boss>("/Boss_base").rankings[0, 1]);
         }
 
+        // A tank that left stays in the player list until its refresh; the hurt witch waits for it, then charges.
+        [Fact]
+        public void A_hurt_witch_charges_after_a_tank_in_the_player_list_is_gone()
+        {
+            Level("level_3");
+            GameObject other = new GameObject("other_tank") { tag = "Player" };
+            other.AddComponent<TNObject>();
+            Play.Do("wait 2");
+            Object.Destroy(other);
+            Put(Scenes.Far + new Vector3(0, 0, 60), Scenes.Far);
+            Play.Do("wait 6");
+            Find("/Enemies/witch").GetComponent<House_HP>().aqz(-10, TNManager.playerID);
+            Play.Do("wait 10");
+            Assert.NotEqual(Scenes.Far, Find("/Enemies/witch").position);
+            Assert.DoesNotContain(Host.Output, l => l.StartsWith("NullReferenceException"));
+        }
+
         // ---- 3. the factory and the waves ----
 
         [Fact]
@@ -228,10 +245,13 @@ namespace Tests
 
         // ---- 4. the boss stages ----
 
-        [Fact]
-        public void Building_boss_warns_shows_the_boss_and_after_its_fall_ranks_saves_and_loads_the_next_level()
+        // The fourth level saves 6, not 5: the level after it and the first sixth level open together.
+        [Theory]
+        [InlineData("level_1", "level_2", "1-0-0-0-1-0-2")]
+        [InlineData("level_4", "level_5", "1-0-0-0-1-0-6")]
+        public void Building_boss_warns_shows_the_boss_and_after_its_fall_ranks_saves_and_loads_the_next_level(string level, string next, string saved)
         {
-            Level("level_1");
+            Level(level);
             Play.Do("wait 12");
             Put(Scenes.Base + new Vector3(0, 0, -15), Scenes.Base);
             Play.Do("wait 2.5");
@@ -254,8 +274,8 @@ namespace Tests
             Play.Do("wait 5.5");
             Assert.True(card.Find("MVP").gameObject.activeSelf);
             Play.Do("wait 5");
-            Assert.Equal("level_2", Application.loadedLevelName);
-            Assert.Equal("1-0-0-0-1-0-2", PlayerPrefs.GetString("data1", ""));
+            Assert.Equal(next, Application.loadedLevelName);
+            Assert.Equal(saved, PlayerPrefs.GetString("data1", ""));
         }
 
         [Fact]

@@ -127,9 +127,9 @@ public class ai_zombie_witch_thinking : TNBehaviour {
 		}
 
 		// if boss has been killed, and the host is calling the spawn. it need to init the location again//
-		if(just_give_me_defend_power && local_House_HP.game_HP < central_hub_number && TNManager.isHosting)
+		if(just_give_me_defend_power && local_House_HP.game_HP < central_hub_number && TNManager.isHosting && closest_player != null)
 		{
-			// closest_player is assumed non-null here on the host.
+			// With no closest player found yet, the run waits for the next search.
 			local_witch_global_x = (int)closest_player.GetComponent<TNObject>().uid;
 		sync_ai_move_with_host();
 			just_give_me_defend_power = false;
