@@ -235,6 +235,10 @@ public class Final_boss_control : TNBehaviour
 		{
 			Destroy(enemy_factory1_ingame);
 		}	
+		if(enemy_factory2_ingame!=null) 
+		{
+			Destroy(enemy_factory2_ingame);
+		}	
 		if(add_2p_enemy_box!=null){
 			Destroy(add_2p_enemy_box);
 		}	

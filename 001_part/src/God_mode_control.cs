@@ -36,14 +36,13 @@ public class God_mode_control : TNBehaviour
 	[TNet.RFC]
 	void Open_God_Mode()
 	{
-		// Every player's main_hp1 is set to 8. A null entry ends the loop early for the remaining
-		// players.
+		// Every player's main_hp1 is set to 8. A null entry is skipped.
 		GameObject [] tempgo = Event_clock_with_time.players_list;
 		for(int i = 0 ; i < tempgo.Length ; i ++)
 		{
 			if(tempgo[i] == null)
 			{
-				return;
+				continue;
 			}
 			tempgo[i].GetComponent<main_HP_manager>().life = 8; 
 			//设定自己加满

@@ -539,7 +539,11 @@ public class Player_control : TNBehaviour
 	{
 		
 		// One player gets 6 updates per second, more than two players get 4, and exactly two keep
-		// 5.
+		// 5. Tap mode keeps its own rate of 1.
+		if(TMode_touch_control)
+		{
+			return;
+		}
 		if(TNManager.players.Count == 1)
 		{
 			tkt.updatesPerSecond += 1;

@@ -29,11 +29,10 @@ public class box_creat_control : TNBehaviour {
 
 	private int go_to_box_int;
 
-	private System.Random rondom;
+	private System.Random rondom=new System.Random();
 
 	private void creat_box(){
 		if(yessavcu_skill){
-			rondom=new System.Random();
 			go_to_box_int=rondom.Next(0,7);
 			point_to_creat=spawn_transform[go_to_box_int];
 		}
@@ -44,7 +43,6 @@ public class box_creat_control : TNBehaviour {
 		find_the_closest_player(point_to_creat);
 
 		if(distance_from_me1>14.53f){
-			rondom=new System.Random();
 			go_to_box_int=rondom.Next(1,32);
 			if(reset_to_1>=25 && go_to_box_int>=25)go_to_box_int=1;
 			reset_to_1=go_to_box_int;
@@ -78,7 +76,7 @@ public class box_creat_control : TNBehaviour {
 		all_players=Event_clock_with_time.players_list;
 		if(all_players.Length==0){return null;}
 		int closest_index=0;
-		distance_from_me1=Vector3.Distance(point_for_spawn.position,all_players[0].transform.position);
+		distance_from_me1=Mathf.Infinity;
 		for(int i=0;i<all_players.Length;i++){
 			if(all_players[i]==null)return null;
 			float distance=Vector3.Distance(point_for_spawn.position,all_players[i].transform.position);

@@ -238,8 +238,8 @@ public class bullet : TNBehaviour
         int int_ownerID = tno.ownerID;
         for (int i = 0; i < this.list_of_Collider.Count; i++)
         {
-            // A destroyed collider ends the whole loop, and the remaining targets get no damage.
-            if (this.list_of_Collider[i] == null) return;
+            // A collider destroyed during the delay is skipped; the remaining targets still get damage.
+            if (this.list_of_Collider[i] == null) continue;
             ai_HP_manger ai = this.list_of_Collider[i].gameObject.GetComponent<ai_HP_manger>();
             ai_HP_public ap = this.list_of_Collider[i].gameObject.GetComponent<ai_HP_public>();
             main_HP_manager main = this.list_of_Collider[i].gameObject.GetComponent<main_HP_manager>();

@@ -102,8 +102,8 @@ public class enemy_team_control : TNBehaviour {
 		return null;
 	}
 	int closestIndex = 0;
-	// Player 0 must be non-null here, or this throws; later null slots are skipped.
-	float closestDistance = Vector3.Distance(transform.position , all_exsiting_players[0].transform.position);
+	// Null slots (a player who left) are skipped.
+	float closestDistance = Mathf.Infinity;
 	int i = 0;
 	while(i < all_exsiting_players.Length)
 	{

@@ -321,7 +321,7 @@ public class main_HP_manager : TNBehaviour
 			return;
 		}
 		GameObject[] helpfuls=GameObject.FindGameObjectsWithTag("Player");
-		if(helpfuls==null)
+		if(helpfuls.Length==0)
 		{
 			Invoke("I_died_see_others",2.5f);
 		}
@@ -362,7 +362,7 @@ public class main_HP_manager : TNBehaviour
 		{
 			HP = SET_arg.passed_stage_HP;
 			//恢复部分血量
-			HP = HP+140>HP_max?HP_max:(HP+120);
+			HP = HP+120>HP_max?HP_max:(HP+120);
 			life = SET_arg.passed_stage_life;
 			// At most one life left rises to 2; with none left, the bullet type also goes back to
 			// 1.

@@ -6,6 +6,7 @@ public static class Mathf {
     public const float PI = MathF.PI;
     public const float Deg2Rad = MathF.PI / 180f;
     public const float Rad2Deg = 180f / MathF.PI;
+    public const float Infinity = float.PositiveInfinity;
 
     public static float Abs(float f) { return MathF.Abs(f); }
     public static float Sqrt(float f) { return MathF.Sqrt(f); }
